@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Data holder; PlayerBulletSpawner sets the launch velocity through bulletRb2d.
+/// </summary>
+public class PlayerSideBullet : MonoBehaviour
+{
+    public Transform bulletTransform;
+    public Rigidbody2D bulletRb2d;
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ShareScreenshotScript : MonoBehaviour
+{
+
+    public string shareText;
+    public Button closeButton;
+    public Button shareButton;
+    public GameObject panelObject;
+    public RawImage shareImage;
+    private Texture2D texture;
+
+    void Awake()
+    {
+        closeButton.onClick.AddListener(OnCloseButtonClicked);
+        shareButton.onClick.AddListener(OnShareButtonClicked);
+    }
+
+    public void TakeScreenShot()
+    {
+        StartCoroutine(VoxelBusters.Utility.TextureExtensions.TakeScreenshot((_texture) =>
+        {
+            texture = _texture;
+            shareImage.texture = _texture;
+            Show();
+            Debug.Log("Screen Shot captured");
+        }));
+    }
+
+    public void OnCloseButtonClicked()
+    {
+        Hide();
+    }
+
+    public void OnShareButtonClicked()
+    {
+        CustomShareScreenShotUsingShareSheet();
+    }
+
+    private void CustomShareScreenShotUsingShareSheet()
+    {
+
+    }
+
+    private void FinishedSharing(VoxelBusters.NativePlugins.eShareResult _result)
+    {
+
+    }
+
+    public void Show()
+    {
+        panelObject.SetActive(true);
+    }
+
+    public void Hide()
+    {
+        panelObject.SetActive(false);
+    }
+}
