@@ -66,7 +66,7 @@ public class CarGame : MonoBehaviour
     public void Play()
     {
         // Analytics receives a 1-based level number, while Data.totalLevelIndex is 0-based.
-        Analytics.AnalyticsEvent.LevelStart(Data.totalLevelIndex + 1);
+        UnityEngine.Analytics.AnalyticsEvent.LevelStart(Data.totalLevelIndex + 1);
         // Per-run counters are cleared before the car spawns, so a new run never carries over cash
         // or kill counts.
         Data.playerCashEarnedInGameUtility = 0;
@@ -228,7 +228,7 @@ public class CarGame : MonoBehaviour
 
     public void LevelWin()
     {
-        Analytics.AnalyticsEvent.LevelComplete(Data.totalLevelIndex + 1);
+        UnityEngine.Analytics.AnalyticsEvent.LevelComplete(Data.totalLevelIndex + 1);
         gameScreen.Deactivate();
         // Only the last level uses the final defeat line. All other levels pick one of five at
         // random.
@@ -291,7 +291,7 @@ public class CarGame : MonoBehaviour
 
     public void LevelLose()
     {
-        Analytics.AnalyticsEvent.LevelFail(Data.totalLevelIndex + 1);
+        UnityEngine.Analytics.AnalyticsEvent.LevelFail(Data.totalLevelIndex + 1);
         gameScreen.Deactivate();
         SlowDownTimeSpeed();
         playerCar.LevelLose();

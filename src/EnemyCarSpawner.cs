@@ -233,6 +233,7 @@ public class EnemyCarSpawner : MonoBehaviour
                 // Expects at least two long-truck prefabs.
                 int randonLongTruck = Random.Range(0, 2);
                 EnemyLongTruck longTruck = Instantiate(enemyLongTruckPrefab[randonLongTruck]);
+                longTruck.SetSpawnPointIndex(currentSpawnPointIndex);
                 longTruck.transform.position = spawnPointTransform[currentSpawnPointIndex].position;
                 longTruck.transform.SetParent(enemyCarParent);
                 Data.totalEnemyGenerated++;

@@ -40,7 +40,12 @@ public class ShareScreenshotScript : MonoBehaviour
 
     private void CustomShareScreenShotUsingShareSheet()
     {
+        VoxelBusters.NativePlugins.ShareSheet _shareSheet = new VoxelBusters.NativePlugins.ShareSheet();
+        _shareSheet.Text = shareText;
+        _shareSheet.AttachImage(texture);
 
+        VoxelBusters.NativePlugins.NPBinding.UI.SetPopoverPointAtLastTouchPosition();
+        VoxelBusters.NativePlugins.NPBinding.Sharing.ShowView(_shareSheet, FinishedSharing);
     }
 
     private void FinishedSharing(VoxelBusters.NativePlugins.eShareResult _result)

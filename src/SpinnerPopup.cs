@@ -123,7 +123,7 @@ public class SpinnerPopup : MonoBehaviour
                         frameWorkManager.AddCurrency2(reward4Currency2);
                         AnalyticsEvent.Custom(EventName.SPINNER, new Dictionary<string, object>()
                         {
-                        { EventName.SPINNER, EventName.SPINNER_CURRENCY1_PACK2 },
+                        { EventName.SPINNER, EventName.SPINNER_CURRENCY2_PACK2 },
                         });
                     }
                     else if (spinnerRewardNo == 5)
