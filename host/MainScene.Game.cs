@@ -24,15 +24,32 @@ namespace Host
                     slider = Slider(button.gameObject, "slider", 15),
                     progressValue = Label(button.gameObject, "progressValue"),
                 });
-                Say("shade" + i, button.gameObject);
-                Say("shadeVS" + i, button.gameObject);
-                Say("shadeDialogue" + i, button.gameObject);
-                Say("shadeProgress" + i, button.gameObject);
             }
+            GameObject[] shade = chapters.chapter.ConvertAll(ch => ch.chapterButton.gameObject).ToArray();
+            updateText.shade1 = Label(shade[0], "shade1");
+            updateText.shadeVS1 = Label(shade[0], "shadeVS1");
+            updateText.shadeDialogue1 = Label(shade[0], "shadeDialogue1");
+            updateText.shadeProgress1 = Label(shade[0], "shadeProgress1");
+            updateText.shade2 = Label(shade[1], "shade2");
+            updateText.shadeVS2 = Label(shade[1], "shadeVS2");
+            updateText.shadeDialogue2 = Label(shade[1], "shadeDialogue2");
+            updateText.shadeProgress2 = Label(shade[1], "shadeProgress2");
+            updateText.shade3 = Label(shade[2], "shade3");
+            updateText.shadeVS3 = Label(shade[2], "shadeVS3");
+            updateText.shadeDialogue3 = Label(shade[2], "shadeDialogue3");
+            updateText.shadeProgress3 = Label(shade[2], "shadeProgress3");
+            updateText.shade4 = Label(shade[3], "shade4");
+            updateText.shadeVS4 = Label(shade[3], "shadeVS4");
+            updateText.shadeDialogue4 = Label(shade[3], "shadeDialogue4");
+            updateText.shadeProgress4 = Label(shade[3], "shadeProgress4");
+            updateText.shade5 = Label(shade[4], "shade5");
+            updateText.shadeVS5 = Label(shade[4], "shadeVS5");
+            updateText.shadeDialogue5 = Label(shade[4], "shadeDialogue5");
+            updateText.shadeProgress5 = Label(shade[4], "shadeProgress5");
             chapters.handAnimDuration = 0.5f;
             chapters.handAnimLoops = -1;
             chapters.clickToPlayObj = Obj("clickToPlay", c, active: false);
-            Say(nameof(UpdateText.clickToPlay), chapters.clickToPlayObj);
+            updateText.clickToPlay = Label(chapters.clickToPlayObj, "clickToPlay");
             chapters.handImage = Image(chapters.clickToPlayObj, "hand");
             Widgets(chapters);
 
@@ -103,7 +120,7 @@ namespace Host
             carGame.timeSlowDownValue = 0.25f;
             carGame.enemySpawnerDurationOnGameStart = 2f;
             carGame.holdToPlay = Obj("holdToPlay", g, active: false);
-            Say(nameof(UpdateText.holdToPlay), carGame.holdToPlay);
+            updateText.holdToPlay = Label(carGame.holdToPlay, "holdToPlay");
             carGame.levelArray = Levels();
 
             var spawner = carGame.enemyCarSpawner = Script<EnemyCarSpawner>("EnemyCarSpawner", g);

@@ -7,15 +7,6 @@ namespace Host
 {
     partial class MainScene
     {
-        static void Panel<T>(T popup, float right, float left) where T : Component
-        {
-            var type = typeof(T);
-            type.GetField("panelAnimDuration").SetValue(popup, 0.3f);
-            type.GetField(right == 0 ? "panelUpPosY" : "panelRightPosX").SetValue(popup, right == 0 ? 10f : right);
-            type.GetField(right == 0 ? "panelDefaultPosY" : "panelDefaultPosX").SetValue(popup, 0f);
-            type.GetField(right == 0 ? "panelDownPosY" : "panelLeftPosX").SetValue(popup, left);
-        }
-
         static List<GameObject> Stars(GameObject parent, string name, bool active)
         {
             var stars = new List<GameObject>();
@@ -29,15 +20,16 @@ namespace Host
             daily = Script<DailyRewardService>("DailyReward", active: false);
             daily.blinkAnimDuration = 0.5f;
             daily.noOfLoops = 6;
-            Say(nameof(UpdateText.dailyReward), daily.gameObject);
-            Say(nameof(UpdateText.dailyRewardClaim), daily.gameObject);
+            updateText.dailyReward = Label(daily.gameObject, "dailyReward");
+            updateText.dailyRewardClaim = Label(daily.gameObject, "dailyRewardClaim");
             daily.rewardGlowImage = new List<Image>();
             daily.rewardList = new List<DailyRewardService.RewardData>();
             int[] values = { 10000, 5, 20000, 10, 50000 };
+            var dayLabels = new List<Text>();
             for (int i = 1; i <= 5; i++)
             {
                 var day = Obj("day" + i, daily.gameObject);
-                Say("day" + i, day);
+                dayLabels.Add(Label(day, "day" + i));
                 daily.rewardGlowImage.Add(Image(day, "glow"));
                 var claim = Button(day, "claim");
                 claim.interactable = false;
@@ -52,20 +44,33 @@ namespace Host
                     handObj = Obj("hand", day, active: false),
                 });
             }
+            updateText.day1 = dayLabels[0];
+            updateText.day2 = dayLabels[1];
+            updateText.day3 = dayLabels[2];
+            updateText.day4 = dayLabels[3];
+            updateText.day5 = dayLabels[4];
             Widgets(daily);
 
             languagePopup = Script<LanguagePopup>("LanguagePopup", active: false);
-            Panel(languagePopup, 6f, -6f);
+            languagePopup.panelAnimDuration = 0.3f;
+            languagePopup.panelRightPosX = 6f;
+            languagePopup.panelDefaultPosX = 0f;
+            languagePopup.panelLeftPosX = -6f;
             languagePopup.languageButtonsTransform = new List<Transform>();
             languagePopup.tickObj = new List<GameObject>();
-            foreach (var name in new[] { "english", "arabic", "german", "spanish", "french", "italian", "portuguese",
-                "chineseSimplified", "chineseTraditional", "russian", "korean", "japanese", "turkish" })
-            {
-                var button = Button(languagePopup.gameObject, name + "Button");
-                typeof(LanguagePopup).GetField(name + "Button").SetValue(languagePopup, button);
-                languagePopup.languageButtonsTransform.Add(button.transform);
-                languagePopup.tickObj.Add(Obj("tick", button.gameObject, active: false));
-            }
+            languagePopup.englishButton = LanguageButton("englishButton");
+            languagePopup.arabicButton = LanguageButton("arabicButton");
+            languagePopup.germanButton = LanguageButton("germanButton");
+            languagePopup.spanishButton = LanguageButton("spanishButton");
+            languagePopup.frenchButton = LanguageButton("frenchButton");
+            languagePopup.italianButton = LanguageButton("italianButton");
+            languagePopup.portugueseButton = LanguageButton("portugueseButton");
+            languagePopup.chineseSimplifiedButton = LanguageButton("chineseSimplifiedButton");
+            languagePopup.chineseTraditionalButton = LanguageButton("chineseTraditionalButton");
+            languagePopup.russianButton = LanguageButton("russianButton");
+            languagePopup.koreanButton = LanguageButton("koreanButton");
+            languagePopup.japaneseButton = LanguageButton("japaneseButton");
+            languagePopup.turkishButton = LanguageButton("turkishButton");
             Widgets(languagePopup);
 
             Shop();
@@ -84,11 +89,23 @@ namespace Host
             screenshot.shareImage = Obj("shareImage", screenshot.panelObject).AddComponent<RawImage>();
         }
 
+        /// <summary>A language's button with its tick, added in LocalizationLanguage order.</summary>
+        UnityEngine.UI.Button LanguageButton(string name)
+        {
+            var button = Button(languagePopup.gameObject, name);
+            languagePopup.languageButtonsTransform.Add(button.transform);
+            languagePopup.tickObj.Add(Obj("tick", button.gameObject, active: false));
+            return button;
+        }
+
         void Shop()
         {
             shop = Script<ShopPopup>("ShopPopup", active: false);
             var s = shop.gameObject;
-            Panel(shop, 0f, -10f);
+            shop.panelAnimDuration = 0.3f;
+            shop.panelUpPosY = 10f;
+            shop.panelDefaultPosY = 0f;
+            shop.panelDownPosY = -10f;
             shop.quoteAnimDuration = 0.3f;
             shop.quotePanelTransform = Obj("quotePanel", s).transform;
             shop.quoteText = Label(shop.quotePanelTransform.gameObject, "quoteText");
@@ -100,29 +117,28 @@ namespace Host
             shop.royalPackCurrency1Reward = 200000;
             shop.royalPackCurrency2Reward = 200;
             shop.videoAdsButton = Button(s, "videoAdsButton");
-            Say(nameof(UpdateText.shopYeah), shop.videoAdsButton.gameObject);
             shop.noAdsBuyObj = Obj("noAdsBuy", s);
-            Say(nameof(UpdateText.noAds), shop.noAdsBuyObj);
+            updateText.noAds = Label(shop.noAdsBuyObj, "noAds");
             shop.noAdsButton = Button(shop.noAdsBuyObj, "noAdsButton");
             shop.noAdsButtonText = Label(shop.noAdsBuyObj, "noAdsButtonText");
             shop.musicPackBuyObj = Obj("musicPackBuy", s);
-            Say(nameof(UpdateText.musicOneName), shop.musicPackBuyObj);
+            updateText.musicOneName = Label(shop.musicPackBuyObj, "musicOneName");
             shop.musicPackButton = Button(shop.musicPackBuyObj, "musicPackButton");
             shop.musicPackButtonText = Label(shop.musicPackBuyObj, "musicPackButtonText");
-            Say(nameof(UpdateText.megaOffer), s);
-            Say(nameof(UpdateText.sale), s);
+            updateText.megaOffer = Label(s, "megaOffer");
+            updateText.sale = Label(s, "sale");
             shop.iconShakeDuration = 1f;
             shop.iconShakeStrength = 0.2f;
             shop.royalPackBuyObj = Obj("royalPackBuy", s);
-            Say(nameof(UpdateText.royalOffer), shop.royalPackBuyObj);
-            Say(nameof(UpdateText.musicTwoName), shop.royalPackBuyObj);
-            Say(nameof(UpdateText.royalSale), shop.royalPackBuyObj);
-            Say(nameof(UpdateText.OneTimeOffer), shop.royalPackBuyObj);
+            updateText.royalOffer = Label(shop.royalPackBuyObj, "royalOffer");
+            updateText.musicTwoName = Label(shop.royalPackBuyObj, "musicTwoName");
+            updateText.royalSale = Label(shop.royalPackBuyObj, "royalSale");
+            updateText.OneTimeOffer = Label(shop.royalPackBuyObj, "OneTimeOffer");
             shop.shakeIcon = Obj("shakeIcon", shop.royalPackBuyObj).transform;
             shop.royalPackButton = Button(shop.royalPackBuyObj, "royalPackButton");
             shop.royalPackButtonText = Label(shop.royalPackBuyObj, "royalPackButtonText");
             shop.restoreButton = Button(s, "restoreButton");
-            shop.restoreButtonText = Say(nameof(UpdateText.restorePurchases), shop.restoreButton.gameObject);
+            shop.restoreButtonText = updateText.restorePurchases = Label(shop.restoreButton.gameObject, "restorePurchases");
             Widgets(shop);
             foreach (var sold in new[] { shop.noAdsSoldObj, shop.musicPackSoldObj, shop.royalPackSoldObj })
                 sold.SetActive(false);
@@ -151,15 +167,20 @@ namespace Host
             lose.losePanel5FinalPos = new Vector3(0, -1, 0);
             lose.buttonPanelIntialPos = new Vector3(0, -8, 0);
             lose.buttonPanelFinalPos = new Vector3(0, -3, 0);
-            for (int i = 1; i <= 5; i++)
-                typeof(LoseGamePopup).GetField("losePanel" + i + "Transform").SetValue(lose, Obj("losePanel" + i, l).transform);
+            lose.losePanel1Transform = Obj("losePanel1", l).transform;
+            lose.losePanel2Transform = Obj("losePanel2", l).transform;
+            lose.losePanel3Transform = Obj("losePanel3", l).transform;
+            lose.losePanel4Transform = Obj("losePanel4", l).transform;
+            lose.losePanel5Transform = Obj("losePanel5", l).transform;
             lose.losePanel1Text = Label(lose.losePanel1Transform.gameObject, "losePanel1Text");
-            for (int i = 2; i <= 5; i++)
-                Say("loseDialogue" + i, ((Transform)typeof(LoseGamePopup).GetField("losePanel" + i + "Transform").GetValue(lose)).gameObject);
+            updateText.loseDialogue2 = Label(lose.losePanel2Transform.gameObject, "loseDialogue2");
+            updateText.loseDialogue3 = Label(lose.losePanel3Transform.gameObject, "loseDialogue3");
+            updateText.loseDialogue4 = Label(lose.losePanel4Transform.gameObject, "loseDialogue4");
+            updateText.loseDialogue5 = Label(lose.losePanel5Transform.gameObject, "loseDialogue5");
             lose.backToLevelButtonObj = Obj("backToLevel", l);
             lose.backToLevelButton = Button(lose.backToLevelButtonObj, "backToLevelButton");
             lose.reviveGemButton = Button(l, "reviveGemButton");
-            Say(nameof(UpdateText.revenge), lose.reviveGemButton.gameObject);
+            updateText.revenge = Label(lose.reviveGemButton.gameObject, "revenge");
             lose.glowAnimDuration = 0.5f;
             lose.glowAnimLoops = -1;
             Widgets(lose);
@@ -174,14 +195,19 @@ namespace Host
         {
             win = Script<WinGamePopup>("WinGamePopup", active: false);
             var w = win.gameObject;
-            foreach (var field in new[] { "win", "gameCash", "levelCompleted", "health70", "enemyDestroyed90", "shadeBonus", "total" })
-                Say(field, w);
+            updateText.win = Label(w, "win");
+            updateText.gameCash = Label(w, "gameCash");
+            updateText.levelCompleted = Label(w, "levelCompleted");
+            updateText.health70 = Label(w, "health70");
+            updateText.enemyDestroyed90 = Label(w, "enemyDestroyed90");
+            updateText.shadeBonus = Label(w, "shadeBonus");
+            updateText.total = Label(w, "total");
             win.shadeBonus = new List<int> { 100, 200, 300, 400, 500 };
             win.stars = new List<GameObject>();
             for (int i = 1; i <= 3; i++)
                 win.stars.Add(Obj("star" + i, w, active: false));
             win.doubleCashButton = Button(w, "doubleCashButton");
-            Say(nameof(UpdateText.doubleCash), win.doubleCashButton.gameObject);
+            updateText.doubleCash = Label(win.doubleCashButton.gameObject, "doubleCash");
             Button(w, "screenshotButton").onClick.AddListener(() => screenshot.TakeScreenShot());
             Widgets(win);
             win.frameworkManager = framework;
@@ -217,9 +243,9 @@ namespace Host
             spinnerPopup.maxScale = new Vector3(2, 2, 2);
             spinnerPopup.defaultScale = Vector3.one;
             spinnerPopup.YeahButton = Button(p, "YeahButton");
-            Say(nameof(UpdateText.fortuneYeah), spinnerPopup.YeahButton.gameObject);
-            Say(nameof(UpdateText.fortuneDescription), p);
-            Say(nameof(UpdateText.fortuneChance), p);
+            updateText.fortuneYeah = Label(spinnerPopup.YeahButton.gameObject, "fortuneYeah");
+            updateText.fortuneDescription = Label(p, "fortuneDescription");
+            updateText.fortuneChance = Label(p, "fortuneChance");
             Widgets(spinnerPopup);
             spinnerPopup.frameWorkManager = framework;
             spinnerPopup.musicPlayerService = musicService;
@@ -235,13 +261,19 @@ namespace Host
             instagram.rewardDuration = 3f;
             instagram.currency1Reward = 5000;
             instagram.claimedObj = Obj("claimed", instagram.gameObject, active: false);
-            Say(nameof(UpdateText.instagram_claimed), instagram.claimedObj);
-            Say(nameof(UpdateText.subscribeReward), instagram.gameObject);
-            Panel(instagram, 6f, -6f);
+            updateText.instagram_claimed = Label(instagram.claimedObj, "instagram_claimed");
+            updateText.subscribeReward = Label(instagram.gameObject, "subscribeReward");
+            instagram.panelAnimDuration = 0.3f;
+            instagram.panelRightPosX = 6f;
+            instagram.panelDefaultPosX = 0f;
+            instagram.panelLeftPosX = -6f;
+            instagram.frameworkManager = framework;
+            instagram.currencyUtility = currency;
+            instagram.powerSpawner = canvasPowers;
             instagram.laterButton = Button(instagram.gameObject, "laterButton");
-            Say(nameof(UpdateText.instagram_later), instagram.laterButton.gameObject);
+            updateText.instagram_later = Label(instagram.laterButton.gameObject, "instagram_later");
             instagram.yesButton = Button(instagram.gameObject, "yesButton");
-            Say(nameof(UpdateText.instagram_yeah), instagram.yesButton.gameObject);
+            updateText.instagram_yeah = Label(instagram.yesButton.gameObject, "instagram_yeah");
             instagram.carAnimation = Car("car", instagram.gameObject);
             Widgets(instagram);
 
@@ -250,13 +282,19 @@ namespace Host
             facebook.rewardDuration = 3f;
             facebook.currency1Reward = 5000;
             facebook.claimedObj = Obj("claimed", facebook.gameObject, active: false);
-            Say(nameof(UpdateText.facebook_claimed), facebook.claimedObj);
-            Say(nameof(UpdateText.likeReward), facebook.gameObject);
-            Panel(facebook, 6f, -6f);
+            updateText.facebook_claimed = Label(facebook.claimedObj, "facebook_claimed");
+            updateText.likeReward = Label(facebook.gameObject, "likeReward");
+            facebook.panelAnimDuration = 0.3f;
+            facebook.panelRightPosX = 6f;
+            facebook.panelDefaultPosX = 0f;
+            facebook.panelLeftPosX = -6f;
+            facebook.frameworkManager = framework;
+            facebook.currencyUtility = currency;
+            facebook.powerSpawner = canvasPowers;
             facebook.laterButton = Button(facebook.gameObject, "laterButton");
-            Say(nameof(UpdateText.facebook_later), facebook.laterButton.gameObject);
+            updateText.facebook_later = Label(facebook.laterButton.gameObject, "facebook_later");
             facebook.yesButton = Button(facebook.gameObject, "yesButton");
-            Say(nameof(UpdateText.facebook_yeah), facebook.yesButton.gameObject);
+            updateText.facebook_yeah = Label(facebook.yesButton.gameObject, "facebook_yeah");
             facebook.carAnimation = Car("car", facebook.gameObject);
             Widgets(facebook);
 
@@ -265,16 +303,22 @@ namespace Host
             share.imageTexture = new Texture2D(512, 512);
             share.currency1Reward = 5000;
             share.claimedObj = Obj("claimed", share.gameObject, active: false);
-            Say(nameof(UpdateText.share_claimed), share.claimedObj);
-            Say(nameof(UpdateText.shareReward), share.gameObject);
-            Panel(share, 6f, -6f);
+            updateText.share_claimed = Label(share.claimedObj, "share_claimed");
+            updateText.shareReward = Label(share.gameObject, "shareReward");
+            share.panelAnimDuration = 0.3f;
+            share.panelRightPosX = 6f;
+            share.panelDefaultPosX = 0f;
+            share.panelLeftPosX = -6f;
+            share.frameworkManager = framework;
+            share.currencyUtility = currency;
+            share.powerSpawner = canvasPowers;
             share.pictureAnimDuration = 0.5f;
             share.pictureLargeSize = new Vector3(1.5f, 1.5f, 1.5f);
             share.pictureDefaultSize = Vector3.one;
             share.laterButton = Button(share.gameObject, "laterButton");
-            Say(nameof(UpdateText.share_later), share.laterButton.gameObject);
+            updateText.share_later = Label(share.laterButton.gameObject, "share_later");
             share.yesButton = Button(share.gameObject, "yesButton");
-            Say(nameof(UpdateText.share_share), share.yesButton.gameObject);
+            updateText.share_share = Label(share.yesButton.gameObject, "share_share");
             Widgets(share);
 
             rate = Script<RatePopup>("RatePopup", active: false);
@@ -283,18 +327,24 @@ namespace Host
             rate.currency1Reward = 5000;
             rate.currency2Reward = 10;
             rate.claimedObj = Obj("claimed", rate.gameObject, active: false);
-            Say(nameof(UpdateText.rate_claimed), rate.claimedObj);
-            Say(nameof(UpdateText.rateReward), rate.gameObject);
-            Panel(rate, 6f, -6f);
+            updateText.rate_claimed = Label(rate.claimedObj, "rate_claimed");
+            updateText.rateReward = Label(rate.gameObject, "rateReward");
+            rate.panelAnimDuration = 0.3f;
+            rate.panelRightPosX = 6f;
+            rate.panelDefaultPosX = 0f;
+            rate.panelLeftPosX = -6f;
+            rate.frameworkManager = framework;
+            rate.currencyUtility = currency;
+            rate.powerSpawner = canvasPowers;
             rate.animDuration = 0.2f;
             rate.emptyStars = Stars(rate.gameObject, "emptyStar", true);
             rate.filledStars = Stars(rate.gameObject, "filledStar", false);
             rate.maxScale = new Vector3(2, 2, 2);
             rate.defaultScale = Vector3.one;
             rate.laterButton = Button(rate.gameObject, "laterButton");
-            Say(nameof(UpdateText.rate_later), rate.laterButton.gameObject);
+            updateText.rate_later = Label(rate.laterButton.gameObject, "rate_later");
             rate.yesButton = Button(rate.gameObject, "yesButton");
-            Say(nameof(UpdateText.rate_rate), rate.yesButton.gameObject);
+            updateText.rate_rate = Label(rate.yesButton.gameObject, "rate_rate");
             rate.carAnimation = Car("car", rate.gameObject);
             Widgets(rate);
 
@@ -302,12 +352,6 @@ namespace Host
             social.facebookPopup = facebook;
             social.sharePopup = share;
             social.ratePopup = rate;
-            foreach (var popup in new MonoBehaviour[] { instagram, facebook, share, rate })
-            {
-                popup.GetType().GetField("frameworkManager").SetValue(popup, framework);
-                popup.GetType().GetField("currencyUtility").SetValue(popup, currency);
-                popup.GetType().GetField("powerSpawner").SetValue(popup, canvasPowers);
-            }
         }
 
         /// <summary>The links that run across the scene's parts.</summary>

@@ -83,14 +83,6 @@ namespace Host
             };
         }
 
-        /// <summary>A text of UpdateText, placed where it shows.</summary>
-        Text Say(string field, GameObject parent)
-        {
-            var label = Label(parent, field);
-            typeof(UpdateText).GetField(field).SetValue(updateText, label);
-            return label;
-        }
-
         static DialogueScript Dialogue(string name, float closeLimit)
         {
             var d = Script<DialogueScript>(name, active: false);
@@ -121,8 +113,18 @@ namespace Host
 
             particles = Script<ParticleSpawner>("ParticleSpawner", tag: "ParticleSpawner");
             particles.startLevelPoint = Obj("startLevelPoint", particles.gameObject, 0, -3.5f).transform;
-            foreach (var pair in prefabs.particles)
-                typeof(ParticleSpawner).GetField(pair.Key + "Prefab").SetValue(particles, pair.Value);
+            particles.playerYellowEmberPrefab = Prefabs.Particle("playerYellowEmber");
+            particles.blueSmokeBrustPrefab = Prefabs.Particle("blueSmokeBrust");
+            particles.yellowSmokeBrustPrefab = Prefabs.Particle("yellowSmokeBrust");
+            particles.redSmokeBrustPrefab = Prefabs.Particle("redSmokeBrust");
+            particles.greenSmokeBrustPrefab = Prefabs.Particle("greenSmokeBrust");
+            particles.blueEmberPrefab = Prefabs.Particle("blueEmber");
+            particles.yellowEmberPrefab = Prefabs.Particle("yellowEmber");
+            particles.smallBlueBlastPrefab = Prefabs.Particle("smallBlueBlast");
+            particles.smallYellowBlastPrefab = Prefabs.Particle("smallYellowBlast");
+            particles.bigBlueBlastPrefab = Prefabs.Particle("bigBlueBlast");
+            particles.bigYellowBlastPrefab = Prefabs.Particle("bigYellowBlast");
+            particles.plasmaBlastPrefab = Prefabs.Particle("plasmaBlast");
 
             powerSpawner = Script<PowerSpawner>("PowerSpawner", tag: "PowerSpawner");
             powerSpawner.spawnPointsTransform = Points(powerSpawner.gameObject, "spawnPoint", 6f, -2, -1, 0, 1, 2);
@@ -235,25 +237,25 @@ namespace Host
             menu.handAnimLoops = -1;
             menu.dialogue = dialogue;
             menu.shop = Button(m, "shop");
-            Say(nameof(UpdateText.shop), menu.shop.gameObject);
+            updateText.shop = Label(menu.shop.gameObject, "shop");
             menu.play = Button(m, "play");
-            Say(nameof(UpdateText.playText), menu.play.gameObject);
+            updateText.playText = Label(menu.play.gameObject, "playText");
             Widgets(menu);
-            Say(nameof(UpdateText.health), m);
-            Say(nameof(UpdateText.machineGun), m);
-            Say(nameof(UpdateText.armGun), m);
+            updateText.health = Label(m, "health");
+            updateText.machineGun = Label(m, "machineGun");
+            updateText.armGun = Label(m, "armGun");
             var weapon = Script<MainScreenWeaponAnimaton>("weaponIcon", m);
             weapon.gunMoveSpeed = 0.1f;
             weapon.gunMoveLength = 0.5f;
 
             var language = Script<Language>("Language", m);
             language.languageButton = Button(language.gameObject, "languageButton");
-            Say(nameof(UpdateText.language), language.languageButton.gameObject);
+            updateText.language = Label(language.languageButton.gameObject, "language");
             framework.language = language;
 
             social = Script<Social>("Social", m);
             social.social = Button(social.gameObject, "social");
-            Say(nameof(UpdateText.social), social.social.gameObject);
+            updateText.social = Label(social.social.gameObject, "social");
             social.animDuration = 0.3f;
             social.panelOpenedPosX = 0f;
             social.panelClosedPosX = -3f;
@@ -266,14 +268,14 @@ namespace Host
 
             spinner = Script<Spinner>("Spinner", m);
             spinner.spinnerButton = Button(spinner.gameObject, "spinnerButton");
-            Say(nameof(UpdateText.fortune), spinner.spinnerButton.gameObject);
+            updateText.fortune = Label(spinner.spinnerButton.gameObject, "fortune");
             spinner.rotateSpeed = 90f;
             Widgets(spinner);
 
             var moreGames = Script<MoreGames>("MoreGames", m);
             moreGames.link = "https://example.com/more-games";
             moreGames.moreGame = Button(moreGames.gameObject, "moreGame");
-            Say(nameof(UpdateText.moreGames), moreGames.moreGame.gameObject);
+            updateText.moreGames = Label(moreGames.moreGame.gameObject, "moreGames");
 
             musicPlayer = Script<MusicPlayer>("MusicPlayer", m);
             musicPlayer.textStartLimit = 1.5f;
@@ -286,9 +288,9 @@ namespace Host
             musicPlayer.pauseSprite = new Sprite("pause");
             musicPlayer.musicLock = Obj("musicLock", musicPlayer.gameObject, active: false);
             musicPlayer.buyMusic = Button(musicPlayer.musicLock, "buyMusic");
-            Say(nameof(UpdateText.unlock), musicPlayer.buyMusic.gameObject);
+            updateText.unlock = Label(musicPlayer.buyMusic.gameObject, "unlock");
             musicPlayer.repeatMusic = Obj("repeatMusic", musicPlayer.gameObject).AddComponent<Toggle>();
-            Say(nameof(UpdateText.repeat), musicPlayer.repeatMusic.gameObject);
+            updateText.repeat = Label(musicPlayer.repeatMusic.gameObject, "repeat");
             musicPlayer.glowAnimDuration = 0.5f;
             musicPlayer.glowAnimLoops = -1;
             Widgets(musicPlayer);

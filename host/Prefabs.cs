@@ -17,7 +17,6 @@ namespace Host
         public List<EnemyTank> tanks = new List<EnemyTank>();
         public PowerMissile powerMissile;
         public Power cashSingle, cashPower, dronePower, mediPower, superPower;
-        public Dictionary<string, Particle> particles = new Dictionary<string, Particle>();
 
         PlayerFrontBullet frontBullet;
         PlayerSideBullet sideBullet;
@@ -32,14 +31,15 @@ namespace Host
             Enemies();
             Bosses();
             Pickups();
-            foreach (var name in new[] { "playerYellowEmber", "blueSmokeBrust", "yellowSmokeBrust", "redSmokeBrust", "greenSmokeBrust",
-                "blueEmber", "yellowEmber", "smallBlueBlast", "smallYellowBlast", "bigBlueBlast", "bigYellowBlast", "plasmaBlast" })
-            {
-                var particle = Script<Particle>(name);
-                particle.rb2d = particle.gameObject.AddComponent<Rigidbody2D>();
-                particle.destroyAfterSecond = 1f;
-                particles[name] = Engine.Prefab(particle);
-            }
+        }
+
+        /// <summary>A particle effect that moves as it is told and goes after a second.</summary>
+        public static Particle Particle(string name)
+        {
+            var particle = Script<Particle>(name);
+            particle.rb2d = particle.gameObject.AddComponent<Rigidbody2D>();
+            particle.destroyAfterSecond = 1f;
+            return Engine.Prefab(particle);
         }
 
         static T Shot<T>(string name, string tag, float radius) where T : MonoBehaviour, new()
@@ -175,13 +175,11 @@ namespace Host
             return Widgets(drone);
         }
 
-        static void Bar<T>(T enemy, GameObject healthBar = null) where T : Component
+        /// <summary>A health bar over an enemy; its fill slides left as the enemy is hit.</summary>
+        static Transform Bar(GameObject enemy)
         {
-            var bar = healthBar ?? Obj("healthBar", enemy.gameObject, 0, 0.6f);
-            var fill = Obj("fill", bar);
-            typeof(T).GetField("healthBarTransform").SetValue(enemy, fill.transform);
-            typeof(T).GetField("healthFinalLimit").SetValue(enemy, -1f);
-            typeof(T).GetField("healthBar")?.SetValue(enemy, bar);
+            var bar = Obj("healthBar", enemy, 0, 0.6f);
+            return Obj("fill", bar).transform;
         }
 
         Transform Turret(GameObject enemy, out Transform spawner)
@@ -199,7 +197,8 @@ namespace Host
                 buggy.enemyCarRb2d = Body(buggy.gameObject, 0.4f, "EnemyBuggy");
                 buggy.health = 1 + i % 3;
                 buggy.enemyCarStartVelocity = 1.6f + 0.2f * i;
-                Bar(buggy);
+                buggy.healthBarTransform = Bar(buggy.gameObject);
+                buggy.healthFinalLimit = -1f;
                 buggies.Add(Engine.Prefab(buggy));
             }
             for (int i = 0; i < 2; i++)
@@ -208,7 +207,9 @@ namespace Host
                 jeep.enemyCarRb2d = Body(jeep.gameObject, 0.45f, "EnemyJeep");
                 jeep.playerMissileHit = 2;
                 jeep.healthMultiplier = 3 + i;
-                Bar(jeep);
+                jeep.healthBarTransform = Bar(jeep.gameObject);
+                jeep.healthBar = jeep.healthBarTransform.parent.gameObject;
+                jeep.healthFinalLimit = -1f;
                 jeep.midPointY = 3f;
                 jeep.lowerLimit = 1.5f;
                 jeep.upperLimit = 3.5f;
@@ -229,7 +230,9 @@ namespace Host
                 truck.enemyCarRb2d = Body(truck.gameObject, 0.6f, "EnemyLongTruck");
                 truck.playerMissileHit = 2;
                 truck.healthMultiplier = 5 + i;
-                Bar(truck);
+                truck.healthBarTransform = Bar(truck.gameObject);
+                truck.healthBar = truck.healthBarTransform.parent.gameObject;
+                truck.healthFinalLimit = -1f;
                 truck.enemyCarStartVelocity = 1.2f;
                 truck.brokenCar = Obj("brokenCar", truck.gameObject, active: false);
                 truck.turretTransform = Turret(truck.gameObject, out truck.bulletSpawnerTransform);
@@ -249,63 +252,81 @@ namespace Host
                 truck.isCashTruck = i == 2;
                 truck.isSuperDroneTruck = i == 3;
                 truck.healthMultiplier = 2;
-                Bar(truck);
+                truck.healthBarTransform = Bar(truck.gameObject);
+                truck.healthFinalLimit = -1f;
                 truck.enemyCarStartVelocity = 1.5f;
                 truck.brokenCar = Obj("brokenCar", truck.gameObject, active: false);
                 powerTrucks.Add(Engine.Prefab(truck));
             }
         }
 
-        void Boss<T>(T boss, bool tank) where T : MonoBehaviour
+        /// <summary>A boss drone, off until the level asks for it, with a gun that fires down.</summary>
+        static Transform BossDrone(GameObject boss, string name, float x)
         {
-            var set = new System.Action<string, object>((field, value) => typeof(T).GetField(field).SetValue(boss, value));
-            Body(boss.gameObject, 0.9f, tank ? "EnemyTank" : "EnemyAPC");
-            Bar(boss);
-            set("megaMissileRate", 6f);
-            set("powerRate", 8f);
-            set("cashRate", 5f);
-            set("playerMissileHit", 3);
-            set("firstMovementPointIndex", 2);
-            set("lowestMovementPoint", 0);
-            set("highestMovementPoints", 5);
-            set("speed", 1f);
-            set("consecutiveNosOfFire", 3);
-            set("consecutiveFireRate", 0.2f);
-            set("destroyBulletAfterSecond", 3f);
-            set("bulletVelocity", 5f);
-            set("fireRate", tank ? 2f : 2.5f);
-            set("bulletPrefab", enemyBullet);
-            set("missilePrefab", enemyMissile);
-            var turret = Obj("turret", boss.gameObject);
-            set("turret", turret.transform);
-            if (tank)
-            {
-                set("leftBulletSpawnerTransform", Obj("leftBulletSpawner", turret, -0.3f, 0.6f).transform);
-                set("rightBulletSpawnerTransform", Obj("rightBulletSpawner", turret, 0.3f, 0.6f).transform);
-            }
-            else
-                set("bulletSpawnerTransform", Obj("bulletSpawner", turret, 0, 0.6f).transform);
-            foreach (var side in new[] { "right", "left" })
-            {
-                var drone = Obj(side + "Drone", boss.gameObject, side == "right" ? 1.2f : -1.2f, 0, active: false);
-                drone.AddComponent<EnemyDroneMovement>().speed = 0.2f;
-                drone.GetComponent<EnemyDroneMovement>().length = 0.5f;
-                var spawner = Obj("bulletSpawner", drone, 0, -0.3f);
-                spawner.transform.localEulerAngles = new Vector3(0, 0, 180);
-                set(side + "Drone", drone);
-                set(side + "DroneBulletSpawner", spawner.transform);
-            }
-            Engine.Prefab(boss);
+            var drone = Obj(name, boss, x, 0, active: false).AddComponent<EnemyDroneMovement>();
+            drone.speed = 0.2f;
+            drone.length = 0.5f;
+            var gun = Obj("bulletSpawner", drone.gameObject, 0, -0.3f);
+            gun.transform.localEulerAngles = new Vector3(0, 0, 180);
+            return gun.transform;
         }
 
         void Bosses()
         {
             var apc = Script<EnemyApc>("EnemyApc");
-            Boss(apc, false);
-            apcs.Add(apc);
+            Body(apc.gameObject, 0.9f, "EnemyAPC");
+            apc.healthBarTransform = Bar(apc.gameObject);
+            apc.healthFinalLimit = -1f;
+            apc.megaMissileRate = 6f;
+            apc.powerRate = 8f;
+            apc.cashRate = 5f;
+            apc.playerMissileHit = 3;
+            apc.firstMovementPointIndex = 2;
+            apc.lowestMovementPoint = 0;
+            apc.highestMovementPoints = 5;
+            apc.speed = 1f;
+            apc.consecutiveNosOfFire = 3;
+            apc.consecutiveFireRate = 0.2f;
+            apc.destroyBulletAfterSecond = 3f;
+            apc.bulletVelocity = 5f;
+            apc.fireRate = 2.5f;
+            apc.bulletPrefab = enemyBullet;
+            apc.missilePrefab = enemyMissile;
+            apc.turret = Obj("turret", apc.gameObject).transform;
+            apc.bulletSpawnerTransform = Obj("bulletSpawner", apc.turret.gameObject, 0, 0.6f).transform;
+            apc.rightDroneBulletSpawner = BossDrone(apc.gameObject, "rightDrone", 1.2f);
+            apc.rightDrone = apc.rightDroneBulletSpawner.parent.gameObject;
+            apc.leftDroneBulletSpawner = BossDrone(apc.gameObject, "leftDrone", -1.2f);
+            apc.leftDrone = apc.leftDroneBulletSpawner.parent.gameObject;
+            apcs.Add(Engine.Prefab(apc));
+
             var tank = Script<EnemyTank>("EnemyTank");
-            Boss(tank, true);
-            tanks.Add(tank);
+            Body(tank.gameObject, 0.9f, "EnemyTank");
+            tank.healthBarTransform = Bar(tank.gameObject);
+            tank.healthFinalLimit = -1f;
+            tank.megaMissileRate = 6f;
+            tank.powerRate = 8f;
+            tank.cashRate = 5f;
+            tank.playerMissileHit = 3;
+            tank.firstMovementPointIndex = 2;
+            tank.lowestMovementPoint = 0;
+            tank.highestMovementPoints = 5;
+            tank.speed = 1f;
+            tank.consecutiveNosOfFire = 3;
+            tank.consecutiveFireRate = 0.2f;
+            tank.destroyBulletAfterSecond = 3f;
+            tank.bulletVelocity = 5f;
+            tank.fireRate = 2f;
+            tank.bulletPrefab = enemyBullet;
+            tank.missilePrefab = enemyMissile;
+            tank.turret = Obj("turret", tank.gameObject).transform;
+            tank.leftBulletSpawnerTransform = Obj("leftBulletSpawner", tank.turret.gameObject, -0.3f, 0.6f).transform;
+            tank.rightBulletSpawnerTransform = Obj("rightBulletSpawner", tank.turret.gameObject, 0.3f, 0.6f).transform;
+            tank.rightDroneBulletSpawner = BossDrone(tank.gameObject, "rightDrone", 1.2f);
+            tank.rightDrone = tank.rightDroneBulletSpawner.parent.gameObject;
+            tank.leftDroneBulletSpawner = BossDrone(tank.gameObject, "leftDrone", -1.2f);
+            tank.leftDrone = tank.leftDroneBulletSpawner.parent.gameObject;
+            tanks.Add(Engine.Prefab(tank));
         }
 
         static Power Pickup(string name, string tag)

@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,11 +25,42 @@ namespace Tests
         public readonly string SaveFolder;
         public readonly Session Session;
 
-        public Launch(string saveFolder = null, bool notification = false, int seed = 1)
+        /// <summary>Every static field of the game, the stand-ins and the host, as it was before anything ran.</summary>
+        static readonly List<(FieldInfo, object)> initial = new List<(FieldInfo, object)>();
+
+        static Launch()
         {
             foreach (var assembly in new[] { typeof(Data).Assembly, typeof(GameObject).Assembly, typeof(Session).Assembly })
                 foreach (var type in assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-                    type.TypeInitializer?.Invoke(null, null);
+                    foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!field.IsLiteral && !field.IsInitOnly)
+                            initial.Add((field, Fresh(field.GetValue(null))));
+        }
+
+        /// <summary>A new copy of a value: collections copied, other objects made anew.</summary>
+        static object Fresh(object value)
+        {
+            if (value == null || value is string || value.GetType().IsValueType || value is Delegate) return value;
+            if (value is Array array) return array.Clone();
+            var type = value.GetType();
+            if (value is IEnumerable && type.IsGenericType)
+                return Activator.CreateInstance(type, value);
+            return Activator.CreateInstance(type, true);
+        }
+
+        /// <summary>A new save folder holding what write saves into it.</summary>
+        public static string SaveFolderWith(Action write)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", folder);
+            write();
+            return folder;
+        }
+
+        public Launch(string saveFolder = null, bool notification = false, int seed = 1)
+        {
+            foreach (var (field, value) in initial)
+                field.SetValue(null, Fresh(value));
             UnityEngine.Random.InitState(seed);
             SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", SaveFolder);
