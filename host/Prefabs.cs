@@ -153,7 +153,7 @@ namespace Host
         DroneMovement Drone(GameObject car, string name, bool right)
         {
             var drone = Script<DroneMovement>(name, car, active: false);
-            drone.healthFinalLimit = -1f;
+            drone.healthFinalLimit = 1f;
             drone.isRightDrone = right;
             drone.isLeftDrone = !right;
             drone.droneSetSpeed = 0.6f;
@@ -198,7 +198,7 @@ namespace Host
                 buggy.health = 1 + i % 3;
                 buggy.enemyCarStartVelocity = 1.6f + 0.2f * i;
                 buggy.healthBarTransform = Bar(buggy.gameObject);
-                buggy.healthFinalLimit = -1f;
+                buggy.healthFinalLimit = 1f;
                 buggies.Add(Engine.Prefab(buggy));
             }
             for (int i = 0; i < 2; i++)
@@ -209,7 +209,7 @@ namespace Host
                 jeep.healthMultiplier = 3 + i;
                 jeep.healthBarTransform = Bar(jeep.gameObject);
                 jeep.healthBar = jeep.healthBarTransform.parent.gameObject;
-                jeep.healthFinalLimit = -1f;
+                jeep.healthFinalLimit = 1f;
                 jeep.midPointY = 3f;
                 jeep.lowerLimit = 1.5f;
                 jeep.upperLimit = 3.5f;
@@ -232,7 +232,7 @@ namespace Host
                 truck.healthMultiplier = 5 + i;
                 truck.healthBarTransform = Bar(truck.gameObject);
                 truck.healthBar = truck.healthBarTransform.parent.gameObject;
-                truck.healthFinalLimit = -1f;
+                truck.healthFinalLimit = 1f;
                 truck.enemyCarStartVelocity = 1.2f;
                 truck.brokenCar = Obj("brokenCar", truck.gameObject, active: false);
                 truck.turretTransform = Turret(truck.gameObject, out truck.bulletSpawnerTransform);
@@ -253,7 +253,7 @@ namespace Host
                 truck.isSuperDroneTruck = i == 3;
                 truck.healthMultiplier = 2;
                 truck.healthBarTransform = Bar(truck.gameObject);
-                truck.healthFinalLimit = -1f;
+                truck.healthFinalLimit = 1f;
                 truck.enemyCarStartVelocity = 1.5f;
                 truck.brokenCar = Obj("brokenCar", truck.gameObject, active: false);
                 powerTrucks.Add(Engine.Prefab(truck));
@@ -276,7 +276,7 @@ namespace Host
             var apc = Script<EnemyApc>("EnemyApc");
             Body(apc.gameObject, 0.9f, "EnemyAPC");
             apc.healthBarTransform = Bar(apc.gameObject);
-            apc.healthFinalLimit = -1f;
+            apc.healthFinalLimit = 1f;
             apc.megaMissileRate = 6f;
             apc.powerRate = 8f;
             apc.cashRate = 5f;
@@ -303,7 +303,7 @@ namespace Host
             var tank = Script<EnemyTank>("EnemyTank");
             Body(tank.gameObject, 0.9f, "EnemyTank");
             tank.healthBarTransform = Bar(tank.gameObject);
-            tank.healthFinalLimit = -1f;
+            tank.healthFinalLimit = 1f;
             tank.megaMissileRate = 6f;
             tank.powerRate = 8f;
             tank.cashRate = 5f;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
@@ -87,7 +88,27 @@ namespace Tests
 
         public static bool Shown(string path) => Find(path)?.activeInHierarchy == true;
 
-        public string Saved => File.ReadAllText(Path.Combine(SaveFolder, "SaveFile.es3"));
+        /// <summary>The value saved under a key.</summary>
+        public JsonNode Saved(string key) => JsonNode.Parse(File.ReadAllText(Path.Combine(SaveFolder, "SaveFile.es3")))[key]["value"];
+
+        /// <summary>Plays in steps of 0.05 s until the condition holds; false if it never does.</summary>
+        public bool WaitUntil(Func<bool> condition, float seconds)
+        {
+            for (float waited = 0; waited < seconds; waited += 0.05f)
+            {
+                if (condition()) return true;
+                Session.Wait(0.05f);
+            }
+            return condition();
+        }
+
+        /// <summary>Takes the first day's reward, closes the language popup and buys the three first upgrades.</summary>
+        public void Ready() => Do("click DailyReward/day1/claim", "click LanguagePopup/closeButton",
+            "click MainMenuScreen/carHealthUpgradeButton", "click MainMenuScreen/carFrontGunUpgradeButton",
+            "click MainMenuScreen/carSideGunUpgradeButton");
+
+        public string StartLevel(int chapter, int level) =>
+            Do("click MainMenuScreen/play", $"click ChapterScreen/chapter{chapter}", $"click LevelScreen/level{level}");
 
         public void Dispose()
         {
