@@ -167,10 +167,19 @@ namespace Tests
             var car = GameObject.FindWithTag("PlayerCar");
             Assert.Equal(-1.25f, car.transform.position.x, 2);
             Assert.Contains(Engine.Roots, o => o.CompareTag("PlayerFrontBullet"));
-            Assert.True(game.WaitUntil(() => Find("CarGame/Enemies").transform.Cast<Transform>()
-                .Any(enemy => enemy.GetComponent<EnemyBuggy>()?.healthBarTransform.localPosition.x < 0f), 20));
-            Assert.True(game.WaitUntil(() => Data.totalEnemyDestroyed > 0, 20));
-            Assert.True(game.WaitUntil(() => Engine.Roots.Any(o => o.CompareTag("SingleCash")), 5));
+            var enemies = Find("CarGame/Enemies").transform;
+            Transform hurt = null;
+            Assert.True(game.WaitUntil(() => (hurt = enemies.Cast<Transform>()
+                .FirstOrDefault(enemy => enemy.GetComponent<EnemyBuggy>()?.healthBarTransform.localPosition.x < 0f)) != null, 20));
+            Vector3 last = hurt.position;
+            Assert.True(game.WaitUntil(() =>
+            {
+                bool gone = !enemies.Cast<Transform>().Contains(hurt);
+                if (!gone) last = hurt.position;
+                return gone;
+            }, 10));
+            Assert.Equal(1, Data.totalEnemyDestroyed);
+            Assert.Contains(Engine.Roots, o => o.CompareTag("SingleCash") && (o.transform.position - last).magnitude < 0.5f);
             game.Do("hold 540");
             Assert.True(game.WaitUntil(() => Text("GameScreen/cashText") != "0", 30));
             Assert.True(game.WaitUntil(() => Find("GameScreen/carHealthSlider").GetComponent<Slider>().value < 20f, 30));
