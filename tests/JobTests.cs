@@ -143,6 +143,8 @@ namespace Tests
             game.Do("click DailyReward/day1/claim", "click LanguagePopup/closeButton", "click MainMenuScreen/play");
             Assert.Equal("UPGRADE POWERS", Text("Dialogue/text"));
             Assert.False(Shown("ChapterScreen"));
+            game.Do("wait 3");
+            Assert.False(Shown("Dialogue"));
             game.Ready();
             game.Do("click MainMenuScreen/play", "click ChapterScreen/chapter2");
             Assert.Equal("COMPLETE PREVIOUS SHADE TO UNLOCK", Text("Dialogue/text"));
@@ -163,8 +165,10 @@ namespace Tests
             using var game = new Launch();
             game.Ready();
             game.StartLevel(1, 1);
-            game.Do("wait 1.5", "hold 300", "wait 1");
+            game.Do("wait 1.5");
             var car = GameObject.FindWithTag("PlayerCar");
+            Assert.Equal(new Vector3(0, -3.5f, 0), car.transform.position);
+            game.Do("hold 300", "wait 1");
             Assert.Equal(-1.25f, car.transform.position.x, 2);
             Assert.Contains(Engine.Roots, o => o.CompareTag("PlayerFrontBullet"));
             var enemies = Find("CarGame/Enemies").transform;
@@ -209,6 +213,10 @@ namespace Tests
             int total = int.Parse(Text("WinGamePopup/totalValue"));
             Assert.Equal(cash + 100, total);
             Assert.Equal(total, (int)game.Saved("currency1"));
+            game.Do("wait 1.2");
+            Assert.Equal(total.ToString(), Text("Currency/currency1Obj/currency1"));
+            game.Do("wait 0.5");
+            Assert.False(Shown("Currency/currency1Obj"));
 
             game.Do("click WinGamePopup/doubleCashButton");
             Assert.Equal(2 * total, (int)game.Saved("currency1"));

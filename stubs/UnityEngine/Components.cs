@@ -80,13 +80,12 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Nothing is drawn: playing and stopping change nothing that can be seen here.</summary>
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
+        public void Play() { }
 
-        public void Play() => isPlaying = true;
-
-        public void Stop() => isPlaying = false;
+        public void Stop() { }
     }
 
     public class Material

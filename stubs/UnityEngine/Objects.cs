@@ -121,7 +121,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get => owner; internal set => owner = value; }
         public Transform transform => owner.transform;
-        public string tag => owner.tag;
 
         public override string name { get => owner.name; set => owner.name = value; }
 
@@ -179,10 +178,6 @@ namespace UnityEngine
         }
 
         public Transform root => parentTransform == null ? this : parentTransform.root;
-
-        public int childCount => children.Count;
-
-        public Transform GetChild(int index) => children[index];
 
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
 
