@@ -22,7 +22,6 @@ namespace DG.Tweening
         internal int loops = 1;
         internal TweenCallback onComplete;
         internal bool killed;
-        internal bool started;
 
         internal abstract bool Gone { get; }
 
@@ -42,6 +41,7 @@ namespace DG.Tweening
         readonly Object target;
         readonly float duration;
         readonly Func<Action<float>> begin;
+        bool started;
         Action<float> apply;
         float elapsed;
 
@@ -97,7 +97,6 @@ namespace DG.Tweening
 
         internal override float Advance(float dt)
         {
-            started = true;
             float wait = Math.Min(dt, interval);
             interval -= wait;
             dt -= wait;

@@ -39,7 +39,6 @@ namespace UnityEngine
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] internal bool prefab;
-        [NonSerialized] internal int order;
 
         public override string name { get; set; }
         public string tag = "Untagged";
@@ -117,7 +116,6 @@ namespace UnityEngine
     public class Component : Object
     {
         [NonSerialized] internal GameObject owner;
-        [NonSerialized] internal int order;
 
         public GameObject gameObject { get => owner; internal set => owner = value; }
         public Transform transform => owner.transform;
