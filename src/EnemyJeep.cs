@@ -53,6 +53,16 @@ public class EnemyJeep : MonoBehaviour
         playerMissileHit *= Data.carSideGunPower;
     }
 
+    void OnDisable()
+    {
+        // The spawn slot is freed whenever the jeep leaves play by any other path; the kill path
+        // has freed it already, and another jeep may hold it by now.
+        if (!carDestroyed)
+        {
+            Data.enemySpawnPointLock[spawnPointLockIndex] = false;
+        }
+    }
+
     void Start()
     {
         enemyCarRb2d.velocity = -(transform.up * enemyCarStartVelocity);

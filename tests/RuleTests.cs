@@ -97,6 +97,19 @@ namespace Tests
         }
 
         [Fact]
+        public void JeepOnTheRoadAtALevelsEnd_LeavesEveryLaneFreeForTheNext()
+        {
+            using var game = new Launch(SaveFolderWith(() => ES3.Save("levelLockArray", new bool[75])));
+            game.Ready();
+            game.StartLevel(1, 8);
+            Assert.True(game.WaitUntil(() => Find("CarGame/Enemies").transform.Cast<UnityEngine.Transform>().Any(t => t.GetComponent<EnemyJeep>() != null), 120));
+            Assert.Contains(true, Data.enemySpawnPointLock);
+            Framework.RestartLevel();
+            game.Do("wait 0.1");
+            Assert.DoesNotContain(true, Data.enemySpawnPointLock);
+        }
+
+        [Fact]
         public void Revive_CostsExactlyFiveGems()
         {
             using var game = new Launch();
