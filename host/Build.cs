@@ -38,6 +38,9 @@ namespace Host
         public static Image Image(GameObject parent, string name, bool active = true) =>
             Obj(name, parent, active: active).AddComponent<Image>();
 
+        /// <summary>Gives an object of the game world a blank sprite of that name.</summary>
+        public static void Draw(GameObject go, string sprite) => go.AddComponent<SpriteRenderer>().sprite = new Sprite(sprite);
+
         public static Rigidbody2D Body(GameObject go, float radius, string tag)
         {
             go.tag = tag;

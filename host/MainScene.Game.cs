@@ -20,7 +20,7 @@ namespace Host
                 chapters.chapter.Add(new ChapterScreen.Chapter
                 {
                     chapterButton = button,
-                    lockObj = Obj("lock", button.gameObject),
+                    lockObj = Image(button.gameObject, "lock").gameObject,
                     slider = Slider(button.gameObject, "slider", 15),
                     progressValue = Label(button.gameObject, "progressValue"),
                 });
@@ -86,8 +86,8 @@ namespace Host
                 var button = Button(levels.gameObject, "level" + i);
                 var stars = new List<GameObject>();
                 for (int k = 1; k <= 3; k++)
-                    stars.Add(Obj("star" + k, button.gameObject, active: false));
-                levels.level.Add(new LevelScreen.Level { levelButton = button, lockObj = Obj("lock", button.gameObject), fillStars = stars });
+                    stars.Add(Image(button.gameObject, "star" + k, active: false).gameObject);
+                levels.level.Add(new LevelScreen.Level { levelButton = button, lockObj = Image(button.gameObject, "lock").gameObject, fillStars = stars });
             }
             Widgets(levels);
             chapters.levelScreen = levels;
@@ -183,6 +183,7 @@ namespace Host
             drone.finalPos = new Vector3(0, 7, 0);
             drone.animDuration = 4f;
             drone.transform.localPosition = drone.initialPos;
+            Draw(drone.gameObject, "powerDrone");
             Widgets(drone);
             var missiles = Script<PowerMissileSpawner>("PowerMissileSpawner", drone.gameObject);
             missiles.transform.localPosition = new Vector3(0, 0.5f, 0);

@@ -11,7 +11,7 @@ namespace Host
         {
             var stars = new List<GameObject>();
             for (int i = 0; i < 5; i++)
-                stars.Add(Obj(name + (i + 1), parent, -1f + 0.5f * i, 1f, active));
+                stars.Add(Obj(name + (i + 1), parent, -1f + 0.5f * i, 1f, active).AddComponent<Image>().gameObject);
             return stars;
         }
 
@@ -39,9 +39,9 @@ namespace Host
                     isCurrency2 = i % 2 == 0,
                     key = "day" + i,
                     rewardValue = values[i - 1],
-                    tickObj = Obj("tick", day, active: false),
+                    tickObj = Image(day, "tick", active: false).gameObject,
                     claimButton = claim,
-                    handObj = Obj("hand", day, active: false),
+                    handObj = Image(day, "hand", active: false).gameObject,
                 });
             }
             updateText.day1 = dayLabels[0];
@@ -94,7 +94,7 @@ namespace Host
         {
             var button = Button(languagePopup.gameObject, name);
             languagePopup.languageButtonsTransform.Add(button.transform);
-            languagePopup.tickObj.Add(Obj("tick", button.gameObject, active: false));
+            languagePopup.tickObj.Add(Image(button.gameObject, "tick", active: false).gameObject);
             return button;
         }
 
@@ -141,7 +141,10 @@ namespace Host
             shop.restoreButtonText = updateText.restorePurchases = Label(shop.restoreButton.gameObject, "restorePurchases");
             Widgets(shop);
             foreach (var sold in new[] { shop.noAdsSoldObj, shop.musicPackSoldObj, shop.royalPackSoldObj })
+            {
+                sold.AddComponent<Image>();
                 sold.SetActive(false);
+            }
             iap.shopPopup = shop;
             heyzap.shopPopup = shop;
             framework.shopPopup = shop;
@@ -205,7 +208,7 @@ namespace Host
             win.shadeBonus = new List<int> { 100, 200, 300, 400, 500 };
             win.stars = new List<GameObject>();
             for (int i = 1; i <= 3; i++)
-                win.stars.Add(Obj("star" + i, w, active: false));
+                win.stars.Add(Image(w, "star" + i, active: false).gameObject);
             win.doubleCashButton = Button(w, "doubleCashButton");
             updateText.doubleCash = Label(win.doubleCashButton.gameObject, "doubleCash");
             Button(w, "screenshotButton").onClick.AddListener(() => screenshot.TakeScreenShot());
@@ -260,7 +263,7 @@ namespace Host
             instagram.link = "https://www.instagram.com/";
             instagram.rewardDuration = 3f;
             instagram.currency1Reward = 5000;
-            instagram.claimedObj = Obj("claimed", instagram.gameObject, active: false);
+            instagram.claimedObj = Image(instagram.gameObject, "claimed", active: false).gameObject;
             updateText.instagram_claimed = Label(instagram.claimedObj, "instagram_claimed");
             updateText.subscribeReward = Label(instagram.gameObject, "subscribeReward");
             instagram.panelAnimDuration = 0.3f;
@@ -281,7 +284,7 @@ namespace Host
             facebook.link = "https://www.facebook.com/";
             facebook.rewardDuration = 3f;
             facebook.currency1Reward = 5000;
-            facebook.claimedObj = Obj("claimed", facebook.gameObject, active: false);
+            facebook.claimedObj = Image(facebook.gameObject, "claimed", active: false).gameObject;
             updateText.facebook_claimed = Label(facebook.claimedObj, "facebook_claimed");
             updateText.likeReward = Label(facebook.gameObject, "likeReward");
             facebook.panelAnimDuration = 0.3f;
@@ -302,7 +305,7 @@ namespace Host
             share.shareString = "https://example.com/game";
             share.imageTexture = new Texture2D(512, 512);
             share.currency1Reward = 5000;
-            share.claimedObj = Obj("claimed", share.gameObject, active: false);
+            share.claimedObj = Image(share.gameObject, "claimed", active: false).gameObject;
             updateText.share_claimed = Label(share.claimedObj, "share_claimed");
             updateText.shareReward = Label(share.gameObject, "shareReward");
             share.panelAnimDuration = 0.3f;
@@ -326,7 +329,7 @@ namespace Host
             rate.rewardDuration = 3f;
             rate.currency1Reward = 5000;
             rate.currency2Reward = 10;
-            rate.claimedObj = Obj("claimed", rate.gameObject, active: false);
+            rate.claimedObj = Image(rate.gameObject, "claimed", active: false).gameObject;
             updateText.rate_claimed = Label(rate.claimedObj, "rate_claimed");
             updateText.rateReward = Label(rate.gameObject, "rateReward");
             rate.panelAnimDuration = 0.3f;

@@ -236,6 +236,12 @@ namespace Host
             menu.handAnimDuration = 0.5f;
             menu.handAnimLoops = -1;
             menu.dialogue = dialogue;
+            menu.healthHandImage = Image(m, "healthHand", active: false);
+            menu.healthHandImageObj = menu.healthHandImage.gameObject;
+            menu.frontGunHandImage = Image(m, "frontGunHand", active: false);
+            menu.frontGunHandImageObj = menu.frontGunHandImage.gameObject;
+            menu.sideGunHandImage = Image(m, "sideGunHand", active: false);
+            menu.sideGunHandImageObj = menu.sideGunHandImage.gameObject;
             menu.shop = Button(m, "shop");
             updateText.shop = Label(menu.shop.gameObject, "shop");
             menu.play = Button(m, "play");
@@ -286,7 +292,7 @@ namespace Host
             musicPlayer.nameTextTransform = musicPlayer.musicNameText.transform;
             musicPlayer.playSprite = new Sprite("play");
             musicPlayer.pauseSprite = new Sprite("pause");
-            musicPlayer.musicLock = Obj("musicLock", musicPlayer.gameObject, active: false);
+            musicPlayer.musicLock = Image(musicPlayer.gameObject, "musicLock", active: false).gameObject;
             musicPlayer.buyMusic = Button(musicPlayer.musicLock, "buyMusic");
             updateText.unlock = Label(musicPlayer.buyMusic.gameObject, "unlock");
             musicPlayer.repeatMusic = Obj("repeatMusic", musicPlayer.gameObject).AddComponent<Toggle>();

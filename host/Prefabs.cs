@@ -73,7 +73,9 @@ namespace Host
             megaMissile = Script<EnemyMegaMissile>("EnemyMegaMissile");
             megaMissile.transform.localEulerAngles = new Vector3(0, 0, 180);
             megaMissile.enemyMissileRb2d = Body(megaMissile.gameObject, 0.3f, "EnemyMegaMissile");
+            Draw(megaMissile.gameObject, "megaMissile");
             megaMissile.alertSignalObj = Obj("alertSignal", megaMissile.gameObject);
+            Draw(megaMissile.alertSignalObj, "alert");
             megaMissile.alertSignalTransform = megaMissile.alertSignalObj.transform;
             megaMissile.enemyMissileVelocity = 6f;
             megaMissile.fireAfterSecond = 1.5f;
@@ -102,6 +104,7 @@ namespace Host
         {
             var car = playerCar = Script<PlayerCar>("PlayerCar");
             Body(car.gameObject, 0.5f, "PlayerCar");
+            Draw(car.gameObject, "car");
             car.vinyleObj = Obj("vinyle", car.gameObject);
             car.vinyleTransform = car.vinyleObj.transform;
             car.vinyleScale1 = 0.6f;
@@ -153,6 +156,7 @@ namespace Host
         DroneMovement Drone(GameObject car, string name, bool right)
         {
             var drone = Script<DroneMovement>(name, car, active: false);
+            Draw(drone.gameObject, "drone");
             drone.healthFinalLimit = 1f;
             drone.isRightDrone = right;
             drone.isLeftDrone = !right;
@@ -195,6 +199,7 @@ namespace Host
             {
                 var buggy = Script<EnemyBuggy>("EnemyBuggy" + (i + 1));
                 buggy.enemyCarRb2d = Body(buggy.gameObject, 0.4f, "EnemyBuggy");
+                Draw(buggy.gameObject, "buggy");
                 buggy.health = 1 + i % 3;
                 buggy.enemyCarStartVelocity = 1.6f + 0.2f * i;
                 buggy.healthBarTransform = Bar(buggy.gameObject);
@@ -205,6 +210,7 @@ namespace Host
             {
                 var jeep = Script<EnemyJeep>("EnemyJeep" + (i + 1));
                 jeep.enemyCarRb2d = Body(jeep.gameObject, 0.45f, "EnemyJeep");
+                Draw(jeep.gameObject, "jeep");
                 jeep.playerMissileHit = 2;
                 jeep.healthMultiplier = 3 + i;
                 jeep.healthBarTransform = Bar(jeep.gameObject);
@@ -228,6 +234,7 @@ namespace Host
             {
                 var truck = Script<EnemyLongTruck>("EnemyLongTruck" + (i + 1));
                 truck.enemyCarRb2d = Body(truck.gameObject, 0.6f, "EnemyLongTruck");
+                Draw(truck.gameObject, "longTruck");
                 truck.playerMissileHit = 2;
                 truck.healthMultiplier = 5 + i;
                 truck.healthBarTransform = Bar(truck.gameObject);
@@ -247,6 +254,7 @@ namespace Host
             {
                 var truck = Script<EnemyPowerTruck>("EnemyPowerTruck" + kinds[i]);
                 truck.enemyCarRb2d = Body(truck.gameObject, 0.45f, "EnemyPowerTruck");
+                Draw(truck.gameObject, "powerTruck");
                 truck.isMediTruck = i == 0;
                 truck.isDroneTruck = i == 1;
                 truck.isCashTruck = i == 2;
@@ -264,6 +272,7 @@ namespace Host
         static Transform BossDrone(GameObject boss, string name, float x)
         {
             var drone = Obj(name, boss, x, 0, active: false).AddComponent<EnemyDroneMovement>();
+            Draw(drone.gameObject, "enemyDrone");
             drone.speed = 0.2f;
             drone.length = 0.5f;
             var gun = Obj("bulletSpawner", drone.gameObject, 0, -0.3f);
@@ -275,6 +284,7 @@ namespace Host
         {
             var apc = Script<EnemyApc>("EnemyApc");
             Body(apc.gameObject, 0.9f, "EnemyAPC");
+            Draw(apc.gameObject, "apc");
             apc.healthBarTransform = Bar(apc.gameObject);
             apc.healthFinalLimit = 1f;
             apc.megaMissileRate = 6f;
@@ -302,6 +312,7 @@ namespace Host
 
             var tank = Script<EnemyTank>("EnemyTank");
             Body(tank.gameObject, 0.9f, "EnemyTank");
+            Draw(tank.gameObject, "tank");
             tank.healthBarTransform = Bar(tank.gameObject);
             tank.healthFinalLimit = 1f;
             tank.megaMissileRate = 6f;
@@ -333,6 +344,7 @@ namespace Host
         {
             var power = Script<Power>(name);
             power.rb2d = Body(power.gameObject, 0.25f, tag);
+            Draw(power.gameObject, name);
             power.destroyAfterSecond = 6f;
             power.forceList = new List<float> { 30f, 45f, 60f, 90f };
             power.torqueList = new List<float> { 30f, 60f, 90f, 120f };

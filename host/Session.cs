@@ -112,9 +112,14 @@ namespace Host
             }
         }
 
-        /// <summary>Prints each active text, slider, button and toggle with its path.</summary>
+        /// <summary>
+        /// Prints each active text, slider, button and toggle with its path, then each picture that is
+        /// no widget's own, and each sprite in the camera's view with its name and place.
+        /// </summary>
         void Show()
         {
+            var view = Camera.main;
+            float halfHeight = view.orthographicSize + 0.5f, halfWidth = view.orthographicSize * Screen.width / Screen.height + 0.5f;
             void Walk(GameObject go, string path)
             {
                 if (!go.activeInHierarchy) return;
@@ -127,6 +132,11 @@ namespace Host
                 if (button != null) Console.WriteLine($"{path} [button]" + (button.interactable ? "" : " (not interactable)"));
                 var toggle = go.GetComponent<Toggle>();
                 if (toggle != null) Console.WriteLine($"{path} [toggle {(toggle.isOn ? "on" : "off")}]" + (toggle.interactable ? "" : " (not interactable)"));
+                if (go.GetComponent<Image>() != null && button == null) Console.WriteLine($"{path} [picture]");
+                var sprite = go.GetComponent<SpriteRenderer>();
+                Vector3 at = go.transform.position, fromView = at - view.transform.position;
+                if (sprite != null && Math.Abs(fromView.x) <= halfWidth && Math.Abs(fromView.y) <= halfHeight)
+                    Console.WriteLine($"{path} [sprite{(sprite.sprite == null ? "" : " " + sprite.sprite.name)}] at ({at.x:0.0;-0.0;0.0}, {at.y:0.0;-0.0;0.0})");
                 foreach (Transform child in go.transform)
                     Walk(child.gameObject, path);
             }

@@ -149,7 +149,11 @@ namespace Tests
             game.Do("click MainMenuScreen/play", "click ChapterScreen/chapter2");
             Assert.Equal("COMPLETE PREVIOUS SHADE TO UNLOCK", Text("Dialogue/text"));
             Assert.False(Shown("LevelScreen"));
-            game.Do("click ChapterScreen/chapter1", "click LevelScreen/level2");
+            game.Do("click ChapterScreen/chapter1");
+            string levels = game.Show();
+            Assert.Contains("LevelScreen/level2/lock [picture]", levels);
+            Assert.DoesNotContain("LevelScreen/level1/lock", levels);
+            game.Do("click LevelScreen/level2");
             Assert.Equal("COMPLETE PREVIOUS LEVEL TO UNLOCK", Text("Dialogue/text"));
             Assert.False(Shown("CarGame"));
             string printed = game.Do("click LevelScreen/level1");
@@ -176,6 +180,8 @@ namespace Tests
             Assert.True(game.WaitUntil(() => (hurt = enemies.Cast<Transform>()
                 .FirstOrDefault(enemy => enemy.GetComponent<EnemyBuggy>()?.healthBarTransform.localPosition.x < 0f)) != null, 20));
             Vector3 last = hurt.position;
+            var seen = enemies.Cast<Transform>().First(enemy => enemy.GetComponent<EnemyBuggy>() != null && enemy.position.y < 5f).position;
+            Assert.Contains($"[sprite buggy] at ({seen.x:0.0;-0.0;0.0}, {seen.y:0.0;-0.0;0.0})", game.Show());
             Assert.True(game.WaitUntil(() =>
             {
                 bool gone = !enemies.Cast<Transform>().Contains(hurt);
@@ -206,7 +212,7 @@ namespace Tests
             Assert.Contains("[analytics] level_complete {level: 1}", game.Printed);
             int stars = (int)game.Saved("levelStarsArray")[0];
             Assert.InRange(stars, 1, 3);
-            Assert.Equal(stars, Find("WinGamePopup").transform.Cast<Transform>().Count(t => t.name.StartsWith("star") && t.gameObject.activeSelf));
+            Assert.Equal(stars, Count(game.Show(), "WinGamePopup/star"));
             Assert.False((bool)game.Saved("levelLockArray")[1]);
             int cash = int.Parse(Text("WinGamePopup/gameCashValue"));
             Assert.Equal("100", Text("WinGamePopup/shadeBonusValue"));
@@ -343,7 +349,7 @@ namespace Tests
             Assert.Equal(25000, (int)game.Saved("currency1"));
 
             printed = game.Do("click MainMenuScreen/Social/panel/cameraButton", "wait 1", "click SharePopup/yesButton", "click SharePopup/yesButton");
-            Assert.Equal(2, Count(printed, "[share] FAST REVENGE : 5 SHADES OF DARKNESS -> https://example.com/game"));
+            Assert.Equal(2, Count(printed, $"[share] {LocalizationService.GetLocalLanguage(LocalizationKey.NAME_OF_NOTIFICATION)} -> https://example.com/game"));
             Assert.Equal(30000, (int)game.Saved("currency1"));
 
             printed = game.Do("click MainMenuScreen/Social/panel/rate", "wait 2", "click RatePopup/yesButton", "wait 4", "click RatePopup/yesButton", "wait 4");
