@@ -119,7 +119,8 @@ namespace Host
         void Show()
         {
             var view = Camera.main;
-            float halfHeight = view.orthographicSize + 0.5f, halfWidth = view.orthographicSize * Screen.width / Screen.height + 0.5f;
+            Vector3 corner = view.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0f)) - view.transform.position;
+            float halfWidth = corner.x + 0.5f, halfHeight = corner.y + 0.5f;
             void Walk(GameObject go, string path)
             {
                 if (!go.activeInHierarchy) return;
