@@ -140,6 +140,7 @@ namespace Host
             shop.restoreButton = Button(s, "restoreButton");
             shop.restoreButtonText = updateText.restorePurchases = Label(shop.restoreButton.gameObject, "restorePurchases");
             Widgets(shop);
+            updateText.shopYeah = Label(shop.closeButton.gameObject, "shopYeah");
             foreach (var sold in new[] { shop.noAdsSoldObj, shop.musicPackSoldObj, shop.royalPackSoldObj })
             {
                 sold.AddComponent<Image>();
@@ -231,7 +232,7 @@ namespace Host
             spinnerPopup.reward4Currency2 = 20;
             spinnerPopup.bladeDefaultSpinSpeed = 30f;
             spinnerPopup.bladeSpinSpeed = 360f;
-            spinnerPopup.spinnerSpeed = 95f;
+            spinnerPopup.spinnerSpeed = 400f;
             spinnerPopup.spinnerAngles = new List<float> { 0f, 36f, 108f, 180f, 252f, 324f };
             spinnerPopup.pointerDefaultPos = new Vector3(0, 2.5f, 0);
             spinnerPopup.pointerFinalPos = new Vector3(0, 2.2f, 0);

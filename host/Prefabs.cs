@@ -203,7 +203,7 @@ namespace Host
                 buggy.health = 1 + i % 3;
                 buggy.enemyCarStartVelocity = 1.6f + 0.2f * i;
                 buggy.healthBarTransform = Bar(buggy.gameObject);
-                buggy.healthFinalLimit = 1f;
+                buggy.healthFinalLimit = -1f;
                 buggies.Add(Engine.Prefab(buggy));
             }
             for (int i = 0; i < 2; i++)
@@ -215,7 +215,7 @@ namespace Host
                 jeep.healthMultiplier = 3 + i;
                 jeep.healthBarTransform = Bar(jeep.gameObject);
                 jeep.healthBar = jeep.healthBarTransform.parent.gameObject;
-                jeep.healthFinalLimit = 1f;
+                jeep.healthFinalLimit = -1f;
                 jeep.midPointY = 3f;
                 jeep.lowerLimit = 1.5f;
                 jeep.upperLimit = 3.5f;
@@ -239,7 +239,7 @@ namespace Host
                 truck.healthMultiplier = 5 + i;
                 truck.healthBarTransform = Bar(truck.gameObject);
                 truck.healthBar = truck.healthBarTransform.parent.gameObject;
-                truck.healthFinalLimit = 1f;
+                truck.healthFinalLimit = -1f;
                 truck.enemyCarStartVelocity = 1.2f;
                 truck.brokenCar = Obj("brokenCar", truck.gameObject, active: false);
                 truck.turretTransform = Turret(truck.gameObject, out truck.bulletSpawnerTransform);
@@ -261,7 +261,7 @@ namespace Host
                 truck.isSuperDroneTruck = i == 3;
                 truck.healthMultiplier = 2;
                 truck.healthBarTransform = Bar(truck.gameObject);
-                truck.healthFinalLimit = 1f;
+                truck.healthFinalLimit = -1f;
                 truck.enemyCarStartVelocity = 1.5f;
                 truck.brokenCar = Obj("brokenCar", truck.gameObject, active: false);
                 powerTrucks.Add(Engine.Prefab(truck));
@@ -286,7 +286,7 @@ namespace Host
             Body(apc.gameObject, 0.9f, "EnemyAPC");
             Draw(apc.gameObject, "apc");
             apc.healthBarTransform = Bar(apc.gameObject);
-            apc.healthFinalLimit = 1f;
+            apc.healthFinalLimit = -1f;
             apc.megaMissileRate = 6f;
             apc.powerRate = 8f;
             apc.cashRate = 5f;
@@ -314,7 +314,7 @@ namespace Host
             Body(tank.gameObject, 0.9f, "EnemyTank");
             Draw(tank.gameObject, "tank");
             tank.healthBarTransform = Bar(tank.gameObject);
-            tank.healthFinalLimit = 1f;
+            tank.healthFinalLimit = -1f;
             tank.megaMissileRate = 6f;
             tank.powerRate = 8f;
             tank.cashRate = 5f;

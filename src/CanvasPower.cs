@@ -12,6 +12,8 @@ public class CanvasPower : MonoBehaviour
 
     public void Set()
     {
+        // A tween still running from an earlier Set would end this one early through Deactivate.
+        tween.Kill();
         gameObject.SetActive(true);
         // Resets the scale because the previous tween left it at 0.3.
         transform.localScale = new Vector3(1.0f,1.0f,1.0f);

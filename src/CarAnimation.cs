@@ -106,6 +106,7 @@ public class CarAnimation : MonoBehaviour
 
         // Scale up then back down, each taking vinylAnimDuration, so the pop lasts twice that.
         Sequence vinylSequence = DOTween.Sequence();
+        vinylTween = vinylSequence;
         vinylSequence.Append(vinylTransform.DOScale(vinylAnimSize, vinylAnimDuration)
                                            .SetEase(Ease.OutExpo));
         vinylSequence.Append(vinylTransform.DOScale(vinylDefaultSize, vinylAnimDuration)
@@ -138,7 +139,8 @@ public class CarAnimation : MonoBehaviour
         animTweenRotation.Kill();
         vinylTween.Kill();
 
-        transform.DOLocalMove(carFinalPos, carOutDuration)
+        // Kept in animTween1, so a Set before the car is out stops this move.
+        animTween1 = transform.DOLocalMove(carFinalPos, carOutDuration)
                             .SetEase(Ease.InExpo).OnComplete(OnReachFinalPos);
     }
 

@@ -71,9 +71,10 @@ public class EnemyApc : MonoBehaviour
         }
         megaMissileActive = megaMissileStatus;
         health = enemyHealth;
-        // Bar shift per point of damage. Example: limit 2 and health 200 give 0.01 per point, so
-        // the bar reaches the limit exactly as health hits zero. Health 0 would divide by zero.
-        healthBarFactor = healthFinalLimit / health;
+        // Bar shift per point of damage. Example: from 0 to a limit of -2 with health 200 gives 0.01
+        // per point, so the bar reaches the limit exactly as health hits zero. Health 0 would
+        // divide by zero.
+        healthBarFactor = (healthBarDefaultPos - healthFinalLimit) / health;
     }
     void Update()
     {

@@ -21,9 +21,9 @@ public class EnemyBuggy : MonoBehaviour
         // Adds to the current value, so a disabled and re-enabled buggy keeps stacking
         // Data.enemyHealth.
         health = Data.enemyHealth + health;
-        // Example: limit 1.5 and health 30 give 0.05 per point, so the bar reaches the limit at
-        // zero health.
-        healthBarFactor = healthFinalLimit / health;
+        // Example: from 0 to a limit of -1.5 with health 30 gives 0.05 per point taken off the
+        // bar, so the bar reaches the limit at zero health.
+        healthBarFactor = (healthBarDefaultPos - healthFinalLimit) / health;
     }
     void Start()
     {
@@ -100,8 +100,9 @@ public class EnemyBuggy : MonoBehaviour
         }
 
         // Collision with the player or any other enemy vehicle destroys this buggy at once and
-        // still drops a power-up, but does not count toward totalEnemyDestroyed.
-        if(col.CompareTag("PlayerCar") || col.CompareTag("EnemyBuggy") || col.CompareTag("EnemyJeep") || col.CompareTag("EnemyLongTruck") || col.CompareTag("EnemyPowerTruck") || col.CompareTag("EnemyAPC") || col.CompareTag("EnemyTank"))
+        // still drops a power-up, but does not count toward totalEnemyDestroyed; a buggy already
+        // shot down this step has had its blast and drop.
+        if(!destroyed && (col.CompareTag("PlayerCar") || col.CompareTag("EnemyBuggy") || col.CompareTag("EnemyJeep") || col.CompareTag("EnemyLongTruck") || col.CompareTag("EnemyPowerTruck") || col.CompareTag("EnemyAPC") || col.CompareTag("EnemyTank")))
         {
             GameObject particleSpawner = GameObject.FindWithTag("ParticleSpawner");
             ParticleSpawner particleScript = particleSpawner.GetComponent<ParticleSpawner>();

@@ -46,9 +46,9 @@ public class EnemyJeep : MonoBehaviour
         // healthMultiplier 3 gives 30 hit points.
         health = Data.enemyHealth * healthMultiplier;
         // Bar offset per point of damage, so the bar reaches healthFinalLimit when health reaches
-        // zero; with limit -1.5 and health 30 each point moves it -0.05. A zero health here
+        // zero; from 0 to limit -1.5 with health 30 each point moves it -0.05. A zero health here
         // divides by zero.
-        healthBarFactor = healthFinalLimit / health;
+        healthBarFactor = (healthBarDefaultPos - healthFinalLimit) / health;
         // This multiplies in place, so each re-enable compounds the value set in the Inspector.
         playerMissileHit *= Data.carSideGunPower;
     }
@@ -206,9 +206,9 @@ public class EnemyJeep : MonoBehaviour
             }
         }
 
-        // Ramming the player or another enemy blows the jeep up at once and still drops a
-        // power-up, but the kill counter is not raised.
-        if (col.CompareTag("PlayerCar") || col.CompareTag("EnemyBuggy") || col.CompareTag("EnemyJeep") || col.CompareTag("EnemyLongTruck") || col.CompareTag("EnemyPowerTruck") || col.CompareTag("EnemyAPC") || col.CompareTag("EnemyTank"))
+        // Ramming the player or another enemy blows a live jeep up at once and still drops a
+        // power-up, but the kill counter is not raised; a wreck drifts on.
+        if (!carDestroyed && (col.CompareTag("PlayerCar") || col.CompareTag("EnemyBuggy") || col.CompareTag("EnemyJeep") || col.CompareTag("EnemyLongTruck") || col.CompareTag("EnemyPowerTruck") || col.CompareTag("EnemyAPC") || col.CompareTag("EnemyTank")))
         {
             GameObject tempParticleSpawnerObj = GameObject.FindWithTag("ParticleSpawner");
             ParticleSpawner tempParticleSpawner = tempParticleSpawnerObj.GetComponent<ParticleSpawner>();

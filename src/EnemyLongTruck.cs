@@ -36,7 +36,7 @@ public class EnemyLongTruck : MonoBehaviour
         // Same health scaling as the jeep: base enemyHealth times healthMultiplier.
         health = Data.enemyHealth * healthMultiplier;
         // Damage-to-bar ratio that moves the bar to healthFinalLimit when health reaches zero.
-        healthBarFactor = healthFinalLimit / health;
+        healthBarFactor = (healthBarDefaultPos - healthFinalLimit) / health;
         // Multiplies in place, so enabling the truck again compounds this value.
         playerMissileHit *= Data.carSideGunPower;
     }
@@ -161,9 +161,9 @@ public class EnemyLongTruck : MonoBehaviour
             }
         }
 
-        // Collisions with the player or other enemies blow the truck up with a drop, without
-        // raising the kill counter.
-        if (col.CompareTag("PlayerCar") || col.CompareTag("EnemyBuggy") || col.CompareTag("EnemyJeep") || col.CompareTag("EnemyLongTruck") || col.CompareTag("EnemyPowerTruck") || col.CompareTag("EnemyAPC") || col.CompareTag("EnemyTank"))
+        // Collisions with the player or other enemies blow a live truck up with a drop, without
+        // raising the kill counter; a wreck moves on.
+        if (!isBroken && (col.CompareTag("PlayerCar") || col.CompareTag("EnemyBuggy") || col.CompareTag("EnemyJeep") || col.CompareTag("EnemyLongTruck") || col.CompareTag("EnemyPowerTruck") || col.CompareTag("EnemyAPC") || col.CompareTag("EnemyTank")))
         {
             GameObject tempParticleSpawnerObj = GameObject.FindWithTag("ParticleSpawner");
             ParticleSpawner tempParticleSpawner = tempParticleSpawnerObj.GetComponent<ParticleSpawner>();

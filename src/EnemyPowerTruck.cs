@@ -27,7 +27,7 @@ public class EnemyPowerTruck : MonoBehaviour
         // Same health scaling as the other enemies.
         health = Data.enemyHealth * healthMultiplier;
         // Bar step per damage point, reaching healthFinalLimit at zero health.
-        healthBarFactor = healthFinalLimit / health;
+        healthBarFactor = (healthBarDefaultPos - healthFinalLimit) / health;
     }
 
     void Start()
@@ -121,8 +121,8 @@ public class EnemyPowerTruck : MonoBehaviour
         }
 
         // Ramming the player or another enemy destroys the truck with a drop, without raising the
-        // kill counter.
-        if (col.CompareTag("PlayerCar") || col.CompareTag("EnemyBuggy") || col.CompareTag("EnemyJeep") || col.CompareTag("EnemyLongTruck") || col.CompareTag("EnemyPowerTruck") || col.CompareTag("EnemyAPC") || col.CompareTag("EnemyTank"))
+        // kill counter, unless it was shot down this step.
+        if (!brokenDone && (col.CompareTag("PlayerCar") || col.CompareTag("EnemyBuggy") || col.CompareTag("EnemyJeep") || col.CompareTag("EnemyLongTruck") || col.CompareTag("EnemyPowerTruck") || col.CompareTag("EnemyAPC") || col.CompareTag("EnemyTank")))
         {
             GameObject tempParticleSpawnerObj = GameObject.FindWithTag("ParticleSpawner");
             ParticleSpawner tempParticleSpawner = tempParticleSpawnerObj.GetComponent<ParticleSpawner>();

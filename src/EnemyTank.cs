@@ -89,10 +89,10 @@ public class EnemyTank : MonoBehaviour {
 
     // setting up health
     health = enemyHealth;
-    // Health bar units per health point. For example, a final limit of -5 with 100 health gives
-    // -0.05 per point. enemyHealth must not be zero: with integer health the division turns into a
-    // float division by zero.
-    healthBarFactor = healthFinalLimit / health;
+    // Health bar units per health point, taken off the bar. For example, from 0 to a final limit
+    // of -5 with 100 health gives 0.05 per point. enemyHealth must not be zero: the division would
+    // be a float division by zero.
+    healthBarFactor = (healthBarDefaultPos - healthFinalLimit) / health;
   }
   
   // Update is called once per frame

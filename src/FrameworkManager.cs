@@ -14,6 +14,9 @@ public class FrameworkManager : MonoBehaviour
     public Language language;
     public DailyRewardService dailyRewardService;
 
+    /// <summary>The stars of the last won run, which the win popup shows.</summary>
+    int levelStarsWon;
+
     /// <summary>
     /// Saved data must load before localization and text setup, which read it.
     /// </summary>
@@ -99,6 +102,7 @@ public class FrameworkManager : MonoBehaviour
         // Stars are rebuilt from 0. One is for finishing, one for ending with at least 70% health,
         // and one for destroying at least 90% of enemies. For example, with a maximum of 50 the
         // health line is 35; with 20 enemies the enemy line is 18.
+        int bestStars = Data.levelStarsArray[Data.totalLevelIndex];
         Data.levelStarsArray[Data.totalLevelIndex] = 0;
         Data.levelStarsArray[Data.totalLevelIndex]++;
         float playerCarHealthPercent = (Data.playerCarTotalHealthUtitility / 100f) * 70f;
@@ -109,17 +113,18 @@ public class FrameworkManager : MonoBehaviour
         if (Data.totalEnemyDestroyed >= destroyedEnemyPercent) {
             Data.levelStarsArray[Data.totalLevelIndex]++;
         }
+        // The level keeps its best run, and only stars above that best are added to the total.
+        levelStarsWon = Data.levelStarsArray[Data.totalLevelIndex];
+        Data.levelStarsArray[Data.totalLevelIndex] = Mathf.Max(bestStars, levelStarsWon);
         DataService.SaveLevelStarsArray();
 
-        // The level's stars are added to the total on every call, so replaying a won level adds
-        // them again.
-        Data.totalStarsWin += Data.levelStarsArray[Data.totalLevelIndex];
+        Data.totalStarsWin += Data.levelStarsArray[Data.totalLevelIndex] - bestStars;
         DataService.SaveTotalStarsWin();
     }
 
     public void LevelWin()
     {
-        winPopup.Set(Data.playerCashEarnedInGameUtility, Data.levelStarsArray[Data.totalLevelIndex], Data.chapterIndex);
+        winPopup.Set(Data.playerCashEarnedInGameUtility, levelStarsWon, Data.chapterIndex);
         gameManager.LevelWin();
     }
 

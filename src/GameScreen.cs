@@ -86,7 +86,8 @@ public class GameScreen : MonoBehaviour
         carDamageSequence.Append(playerDamageImage.DOFade(0,damageFadeDuration));
         // Hiding is timed separately from the fade; if damageScreenDuration is shorter than twice
         // damageFadeDuration, the image disappears before its fade-out ends. An earlier pending
-        // Invoke is not cancelled and can hide the image during a newer flash.
+        // hide is cancelled so it cannot hide the image during this newer flash.
+        CancelInvoke("playerDamageImageDeactive");
         Invoke("playerDamageImageDeactive", damageScreenDuration);
     }
 
@@ -100,6 +101,7 @@ public class GameScreen : MonoBehaviour
         bulletDamageSequence = DOTween.Sequence();
         bulletDamageSequence.Append(playerDamageImage.DOFade(1,bulletDamageFadeDuration));
         bulletDamageSequence.Append(playerDamageImage.DOFade(0,bulletDamageFadeDuration));
+        CancelInvoke("playerDamageImageDeactive");
         Invoke("playerDamageImageDeactive", bulletDamageScreenDuration);
     }
 

@@ -1076,7 +1076,7 @@ public static class LocalizationService
         languageDictionary.Add(LocalizationKey.PLAYER_CAR_DIALOGUE_2, "讓戰爭開始吧");
         languageDictionary.Add(LocalizationKey.PLAYER_CAR_DIALOGUE_3, "我的生命是我的旅程");
         languageDictionary.Add(LocalizationKey.PLAYER_CAR_DIALOGUE_4, "我拒絕承認");
-        languageDictionary.Add(LocalizationKey.PLAYER_CAR_DIALOGUE_5, "我拒絕承認");
+        languageDictionary.Add(LocalizationKey.PLAYER_CAR_DIALOGUE_5, "我可以");
         languageDictionary.Add(LocalizationKey.ENEMY_CAR_DIALOGUE_1, "你認為你可以贏");
         languageDictionary.Add(LocalizationKey.ENEMY_CAR_DIALOGUE_2, "我看到你死了");
         languageDictionary.Add(LocalizationKey.ENEMY_CAR_DIALOGUE_3, "等一下");

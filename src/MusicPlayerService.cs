@@ -111,7 +111,7 @@ public class MusicPlayerService : MonoBehaviour
 
     public void PlayNextMusic(bool auto)
     {
-        if (Data.musicRepeat && auto)
+        if (Data.musicRepeat && auto && !lockStatus[currentMusicIndex])
         {
             PlayMusic(auto);
             return;

@@ -15,8 +15,8 @@ public class RoadMove : MonoBehaviour {
 	
 	void Update () {
 		
-		// The offset is absolute time times speed, so a speed change shifts the texture at once.
-		Vector2 priceOffset = new Vector2(0, Time.time * moveSpeed);
+		// The offset advances by this frame's distance, so a speed change only changes the pace.
+		Vector2 priceOffset = quadRenderer.material.mainTextureOffset + new Vector2(0, Time.deltaTime * moveSpeed);
 		quadRenderer.material.mainTextureOffset = priceOffset;
 	}
 

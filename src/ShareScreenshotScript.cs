@@ -21,6 +21,7 @@ public class ShareScreenshotScript : MonoBehaviour
     {
         StartCoroutine(VoxelBusters.Utility.TextureExtensions.TakeScreenshot((_texture) =>
         {
+            Destroy(texture);
             texture = _texture;
             shareImage.texture = _texture;
             Show();

@@ -69,12 +69,13 @@ public class SpinnerPopup : MonoBehaviour
     {
         if (spinnerRotateStatus)
         {
+            float previousAngle = spinnerTransform.localEulerAngles.z;
             spinnerTransform.Rotate(new Vector3(0, 0, Time.deltaTime * spinnerSpeed));
             bladeTransform.Rotate(new Vector3(0, 0, Time.deltaTime * bladeSpinSpeed));
 
-            // A pass counts when the wheel's z angle is within 1 degree either side of the
-            // selected angle.
-            if (spinnerTransform.localEulerAngles.z - spinnerSelectedAngle <= 1 && spinnerTransform.localEulerAngles.z - spinnerSelectedAngle >= -1)
+            // A pass counts when this step's turn carried the wheel's z angle over the selected
+            // angle, however far one step turns it.
+            if (Mathf.Repeat(spinnerSelectedAngle - previousAngle, 360f) < Time.deltaTime * spinnerSpeed)
             {
                 spinNos--;
                 if (spinNos == 0)

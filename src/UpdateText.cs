@@ -132,6 +132,7 @@ public class UpdateText : MonoBehaviour
         royalSale.text = LocalizationService.GetLocalLanguage(LocalizationKey.ROYAL_SALE);
         OneTimeOffer.text = LocalizationService.GetLocalLanguage(LocalizationKey.ONE_TIME_OFFER);
         restorePurchases.text = LocalizationService.GetLocalLanguage(LocalizationKey.RESTORE_PURCHASES);
+        shopYeah.text = LocalizationService.GetLocalLanguage(LocalizationKey.YEAH);
         fortuneDescription.text = LocalizationService.GetLocalLanguage(LocalizationKey.FORTUNE_DESCRIPTION);
         fortuneChance.text = LocalizationService.GetLocalLanguage(LocalizationKey.FORTUNE_CHANCE);
         fortuneYeah.text = LocalizationService.GetLocalLanguage(LocalizationKey.YEAH);

@@ -178,29 +178,31 @@ namespace Tests
             var enemies = Find("CarGame/Enemies").transform;
             Transform hurt = null;
             Assert.True(game.WaitUntil(() => (hurt = enemies.Cast<Transform>()
-                .FirstOrDefault(enemy => enemy.GetComponent<EnemyBuggy>()?.healthBarTransform.localPosition.x < 0f)) != null, 20));
+                .FirstOrDefault(enemy => enemy.GetComponent<EnemyBuggy>()?.healthBarTransform.localPosition.x < 0f && enemy.position.y < 5f)) != null, 20));
             Vector3 last = hurt.position;
             var seen = enemies.Cast<Transform>().First(enemy => enemy.GetComponent<EnemyBuggy>() != null && enemy.position.y < 5f).position;
             Assert.Contains($"[sprite buggy] at ({seen.x:0.0;-0.0;0.0}, {seen.y:0.0;-0.0;0.0})", game.Show());
+            int killsBefore = 0;
             Assert.True(game.WaitUntil(() =>
             {
                 bool gone = !enemies.Cast<Transform>().Contains(hurt);
-                if (!gone) last = hurt.position;
+                if (!gone) (last, killsBefore) = (hurt.position, Data.totalEnemyDestroyed);
                 return gone;
             }, 10));
-            Assert.Equal(1, Data.totalEnemyDestroyed);
+            Assert.Equal(killsBefore + 1, Data.totalEnemyDestroyed);
             Assert.Contains(Engine.Roots, o => o.CompareTag("SingleCash") && (o.transform.position - last).magnitude < 0.5f);
-            game.Do("hold 540");
-            Assert.True(game.WaitUntil(() => Text("GameScreen/cashText") != "0", 30));
-            Assert.True(game.WaitUntil(() => Find("GameScreen/carHealthSlider").GetComponent<Slider>().value < 20f, 30));
             Assert.Equal(1f, Time.timeScale);
             game.Do("release", "wait 0.1");
             Assert.Equal(0.25f, Time.timeScale);
             Assert.Contains("CarGame/holdToPlay/holdToPlay: HOLD TO PLAY", game.Show());
+            game.Do("hold 540");
+            Assert.True(game.WaitUntil(() => enemies.Cast<Transform>().Any(enemy => enemy.GetComponent<EnemyPowerTruck>()?.healthBarTransform.localPosition.x < 0f), 30));
+            Assert.True(game.WaitUntil(() => Text("GameScreen/cashText") != "0", 30));
+            Assert.True(game.WaitUntil(() => Find("GameScreen/carHealthSlider").GetComponent<Slider>().value < 20f, 30));
         }
 
         [Fact]
-        public void Winning_MilesEndInABoss_BeatingItSavesStarsOpensNextLevelAndPays_NextLevel_DoubleCashOnce()
+        public void Winning_MilesEndInABoss_BeatingItSavesStarsOpensNextLevelAndPays_NextLevel_DoubleCashOnce_TankBarDrains()
         {
             using var game = new Launch();
             game.Ready();
@@ -233,6 +235,8 @@ namespace Tests
             Assert.Contains("[analytics] level_start {level: 2}", printed);
             Assert.False(Shown("WinGamePopup"));
             Assert.True(Shown("CarGame"));
+            game.Do("hold 540");
+            Assert.True(game.WaitUntil(() => Find("CarGame/Enemies/EnemyTank(Clone)")?.GetComponent<EnemyTank>().healthBarTransform.localPosition.x < 0f, 60));
         }
 
         [Fact]
@@ -304,6 +308,9 @@ namespace Tests
                 Billing.MarkProductPaid(id);
             game.Do("click ShopPopup/currency1PackButton");
             Assert.Equal(65000, (int)game.Saved("currency1"));
+            // The purchase's cash rain outlasts the one the shop opened with.
+            game.Do("wait 0.9");
+            Assert.True(Shown("CanvasPowerSpawner/cash1"));
             game.Do("click ShopPopup/noAdsBuy/noAdsButton", "click ShopPopup/musicPackBuy/musicPackButton", "click ShopPopup/royalPackBuy/royalPackButton",
                 "click ShopPopup/megaPackButton", "click ShopPopup/currency2PackButton");
             Assert.True((bool)game.Saved("adsBuy"));
@@ -429,6 +436,11 @@ namespace Tests
             Assert.Contains("[audio] music_4", game.Do($"click {player}nextMusic"));
             Assert.DoesNotContain("[audio]", game.Do($"click {player}nextMusic"));
             Assert.True(Shown(player + "musicLock"));
+            game.Do($"click {player}repeatMusic");
+            int printed = game.Printed.Length;
+            Find("MusicPlayerService").SetActive(false);
+            Find("MusicPlayerService").SetActive(true);
+            Assert.Contains("[audio] music_1", game.Printed.Substring(printed));
         }
 
         [Fact]

@@ -10,20 +10,22 @@ namespace Tests
         static FrameworkManager Framework => Find("FrameworkManager").GetComponent<FrameworkManager>();
 
         [Fact]
-        public void WinStars_OneForFinishing_OneFor70PercentHealth_OneFor90PercentDestroyed()
+        public void WinStars_OneForFinishing_OneFor70PercentHealth_OneFor90PercentDestroyed_LevelKeepsItsBest()
         {
             using var game = new Launch();
             Data.playerCarTotalHealthUtitility = 20;
             Data.totalEnemyGenerated = 10;
-            var cases = new[] { (health: 14, destroyed: 9, stars: 3), (13, 9, 2), (14, 8, 2), (13, 8, 1) };
-            foreach (var (health, destroyed, stars) in cases)
+            var cases = new[] { (health: 13, destroyed: 8, stars: 1, best: 1), (14, 8, 2, 2), (13, 9, 2, 2), (14, 9, 3, 3), (13, 8, 1, 3) };
+            foreach (var (health, destroyed, stars, best) in cases)
             {
                 Data.playerCarHealthUtility = health;
                 Data.totalEnemyDestroyed = destroyed;
                 Framework.InstantLevelWin();
-                Assert.Equal(stars, (int)game.Saved("levelStarsArray")[0]);
+                Framework.LevelWin();
+                Assert.Equal(stars, game.Show().Split("WinGamePopup/star").Length - 1);
+                Assert.Equal(best, (int)game.Saved("levelStarsArray")[0]);
+                Assert.Equal(best, (int)game.Saved("totalStarsWin"));
             }
-            Assert.Equal(8, (int)game.Saved("totalStarsWin"));
             Assert.False((bool)game.Saved("levelLockArray")[1]);
         }
 
@@ -97,7 +99,7 @@ namespace Tests
         }
 
         [Fact]
-        public void JeepOnTheRoadAtALevelsEnd_LeavesEveryLaneFreeForTheNext()
+        public void JeepOnTheRoadAtALevelsEnd_LeavesEveryLaneFreeForTheNext_AHurtJeepsBarDrains()
         {
             using var game = new Launch(SaveFolderWith(() => ES3.Save("levelLockArray", new bool[75])));
             game.Ready();
@@ -107,6 +109,8 @@ namespace Tests
             Framework.RestartLevel();
             game.Do("wait 0.1");
             Assert.DoesNotContain(true, Data.enemySpawnPointLock);
+            game.Do("hold 540");
+            Assert.True(game.WaitUntil(() => Find("CarGame/Enemies").transform.Cast<UnityEngine.Transform>().Any(t => t.GetComponent<EnemyJeep>()?.healthBarTransform.localPosition.x < 0f), 120));
         }
 
         [Fact]
