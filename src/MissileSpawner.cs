@@ -21,7 +21,7 @@ public class MissileSpawner : MonoBehaviour
     }
     void Fire()
     {
-        Missile missile = Instantiate(missilePrefab, transform.position, transform.rotation) as Missile;
+        Missile missile = Instantiate(missilePrefab, transform.position, transform.rotation);
         missile.missileRb2d.velocity = transform.up * missileVelocity;
         // Each missile is destroyed after destroyMissileAfterSecond whether or not it has hit
         // anything.

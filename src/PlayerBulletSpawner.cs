@@ -37,13 +37,13 @@ public class PlayerBulletSpawner : MonoBehaviour
     }
     void FireFrontBullet()
     {
-        PlayerFrontBullet bullet = Instantiate(frontBulletPrefab, transform.position, transform.rotation) as PlayerFrontBullet;
+        PlayerFrontBullet bullet = Instantiate(frontBulletPrefab, transform.position, transform.rotation);
         bullet.bulletRb2d.velocity = transform.up * bulletVelocity;
         Destroy(bullet.gameObject, destroyBulletAfterSecond);
     }
     void FireSideBullet()
     {
-        PlayerSideBullet bullet = Instantiate(sideBulletPrefab, transform.position, transform.rotation) as PlayerSideBullet;
+        PlayerSideBullet bullet = Instantiate(sideBulletPrefab, transform.position, transform.rotation);
         // Side bullets also fly along this spawner's up axis, so their sideways direction comes
         // only from how the spawner is rotated.
         bullet.bulletRb2d.velocity = transform.up * bulletVelocity;
