@@ -78,9 +78,9 @@ public class DailyRewardService : MonoBehaviour
             // the day does not advance.
             DateTime timeStamp = ES3.Load<DateTime>(REWARD_TIME_KEY, DateTime.UtcNow);
                 
-            TimeSpan internetTimeDifference = currentTime - timeStamp;
+            TimeSpan timeDifference = currentTime - timeStamp;
             
-            if (internetTimeDifference >= twentyFourHoursTimeSpan)
+            if (timeDifference >= twentyFourHoursTimeSpan)
             {
                 ES3.Save(REWARD_TIME_KEY, DateTime.UtcNow);
                 dayNo++;

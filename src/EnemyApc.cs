@@ -51,9 +51,9 @@ public class EnemyApc : MonoBehaviour
         // it again.
         playerMissileHit = playerMissileHit * Data.carSideGunPower;
         bossMovementPoints.Clear();
-        foreach(Transform temp in pointsTransform)
+        foreach(Transform point in pointsTransform)
         {
-            bossMovementPoints.Add(temp);
+            bossMovementPoints.Add(point);
         }
         // Indexes bossMovementPoints, so firstMovementPointIndex must be below the count of points
         // passed in.
@@ -91,26 +91,26 @@ public class EnemyApc : MonoBehaviour
         {
             powerTime = Time.time + powerRate;
             GameObject powerSpawner = GameObject.FindWithTag("PowerSpawner");
-            PowerSpawner carGame = powerSpawner.GetComponent<PowerSpawner>();
+            PowerSpawner powerScript = powerSpawner.GetComponent<PowerSpawner>();
             // Upper bound is exclusive for ints, so this yields 0 or 1 with even odds: a medic
             // truck or a drone truck.
             int powerSpawn = Random.Range(0,2);
             if(powerSpawn == 0)
             {
-                carGame.isMediTruck = true;
+                powerScript.isMediTruck = true;
             }else if(powerSpawn == 1)
             {
-                carGame.isDroneTruck = true;
+                powerScript.isDroneTruck = true;
             }
-            carGame.SpawnPower(transform);
+            powerScript.SpawnPower(transform);
         }
         if(Time.time > cashTime)
         {
             cashTime = Time.time + cashRate;
             GameObject powerSpawner = GameObject.FindWithTag("PowerSpawner");
-            PowerSpawner  carGame = powerSpawner.GetComponent<PowerSpawner>();
-            carGame.isCashTruck = true;
-            carGame.SpawnPower(transform);
+            PowerSpawner  powerScript = powerSpawner.GetComponent<PowerSpawner>();
+            powerScript.isCashTruck = true;
+            powerScript.SpawnPower(transform);
         }
 
         if(!firing)

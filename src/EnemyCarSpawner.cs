@@ -294,55 +294,55 @@ public class EnemyCarSpawner : MonoBehaviour
             // Only pattern 0 picks a random lane and puts its missile in chase mode. Boss calls
             // always use this pattern.
             currentSpawnPointIndex = Random.Range(0, 5);
-            EnemyMegaMissile tempCar = Instantiate(enemyMegaMissilePrefab);
-            tempCar.transform.position = megaMissileSpawnerTransform[currentSpawnPointIndex].position;
-            tempCar.chaseMode = true;
-            tempCar.transform.SetParent(enemyCarParent);
+            EnemyMegaMissile tempMissile = Instantiate(enemyMegaMissilePrefab);
+            tempMissile.transform.position = megaMissileSpawnerTransform[currentSpawnPointIndex].position;
+            tempMissile.chaseMode = true;
+            tempMissile.transform.SetParent(enemyCarParent);
         }
         else if (pattern == 1)
         {
-            EnemyMegaMissile tempCar = Instantiate(enemyMegaMissilePrefab);
-            tempCar.transform.position = megaMissileSpawnerTransform[0].position;
-            tempCar.transform.SetParent(enemyCarParent);
-            tempCar = Instantiate(enemyMegaMissilePrefab);
-            tempCar.transform.position = megaMissileSpawnerTransform[4].position;
-            tempCar.transform.SetParent(enemyCarParent);
+            EnemyMegaMissile tempMissile = Instantiate(enemyMegaMissilePrefab);
+            tempMissile.transform.position = megaMissileSpawnerTransform[0].position;
+            tempMissile.transform.SetParent(enemyCarParent);
+            tempMissile = Instantiate(enemyMegaMissilePrefab);
+            tempMissile.transform.position = megaMissileSpawnerTransform[4].position;
+            tempMissile.transform.SetParent(enemyCarParent);
         }
         else if (pattern == 2)
         {
-            EnemyMegaMissile tempCar = Instantiate(enemyMegaMissilePrefab);
-            tempCar.transform.position = megaMissileSpawnerTransform[1].position;
-            tempCar.transform.SetParent(enemyCarParent);
-            tempCar = Instantiate(enemyMegaMissilePrefab);
-            tempCar.transform.position = megaMissileSpawnerTransform[3].position;
-            tempCar.transform.SetParent(enemyCarParent);
+            EnemyMegaMissile tempMissile = Instantiate(enemyMegaMissilePrefab);
+            tempMissile.transform.position = megaMissileSpawnerTransform[1].position;
+            tempMissile.transform.SetParent(enemyCarParent);
+            tempMissile = Instantiate(enemyMegaMissilePrefab);
+            tempMissile.transform.position = megaMissileSpawnerTransform[3].position;
+            tempMissile.transform.SetParent(enemyCarParent);
         }
         else if (pattern == 3)
         {
-            EnemyMegaMissile tempCar = Instantiate(enemyMegaMissilePrefab);
-            tempCar.transform.position = megaMissileSpawnerTransform[0].position;
-            tempCar.transform.SetParent(enemyCarParent);
-            tempCar = Instantiate(enemyMegaMissilePrefab);
-            tempCar.transform.position = megaMissileSpawnerTransform[2].position;
-            tempCar.transform.SetParent(enemyCarParent);
-            tempCar = Instantiate(enemyMegaMissilePrefab);
-            tempCar.transform.position = megaMissileSpawnerTransform[4].position;
-            tempCar.transform.SetParent(enemyCarParent);
+            EnemyMegaMissile tempMissile = Instantiate(enemyMegaMissilePrefab);
+            tempMissile.transform.position = megaMissileSpawnerTransform[0].position;
+            tempMissile.transform.SetParent(enemyCarParent);
+            tempMissile = Instantiate(enemyMegaMissilePrefab);
+            tempMissile.transform.position = megaMissileSpawnerTransform[2].position;
+            tempMissile.transform.SetParent(enemyCarParent);
+            tempMissile = Instantiate(enemyMegaMissilePrefab);
+            tempMissile.transform.position = megaMissileSpawnerTransform[4].position;
+            tempMissile.transform.SetParent(enemyCarParent);
         }
         else if (pattern == 4)
         {
-            EnemyMegaMissile tempCar = Instantiate(enemyMegaMissilePrefab);
-            tempCar.transform.position = megaMissileSpawnerTransform[0].position;
-            tempCar.transform.SetParent(enemyCarParent);
-            tempCar = Instantiate(enemyMegaMissilePrefab);
-            tempCar.transform.position = megaMissileSpawnerTransform[1].position;
-            tempCar.transform.SetParent(enemyCarParent);
-            tempCar = Instantiate(enemyMegaMissilePrefab);
-            tempCar.transform.position = megaMissileSpawnerTransform[3].position;
-            tempCar.transform.SetParent(enemyCarParent);
-            tempCar = Instantiate(enemyMegaMissilePrefab);
-            tempCar.transform.position = megaMissileSpawnerTransform[4].position;
-            tempCar.transform.SetParent(enemyCarParent);
+            EnemyMegaMissile tempMissile = Instantiate(enemyMegaMissilePrefab);
+            tempMissile.transform.position = megaMissileSpawnerTransform[0].position;
+            tempMissile.transform.SetParent(enemyCarParent);
+            tempMissile = Instantiate(enemyMegaMissilePrefab);
+            tempMissile.transform.position = megaMissileSpawnerTransform[1].position;
+            tempMissile.transform.SetParent(enemyCarParent);
+            tempMissile = Instantiate(enemyMegaMissilePrefab);
+            tempMissile.transform.position = megaMissileSpawnerTransform[3].position;
+            tempMissile.transform.SetParent(enemyCarParent);
+            tempMissile = Instantiate(enemyMegaMissilePrefab);
+            tempMissile.transform.position = megaMissileSpawnerTransform[4].position;
+            tempMissile.transform.SetParent(enemyCarParent);
         }
 
     }

@@ -44,17 +44,17 @@ public static class NotificationScript
 
 		// Unity's integer Random.Range excludes the upper bound, so this yields 1 to 5, one per
 		// message key.
-		int notificationCount = UnityEngine.Random.Range (1, 6);
+		int notificationNo = UnityEngine.Random.Range (1, 6);
 
-		if (notificationCount == 1) {
+		if (notificationNo == 1) {
 			ContentOnNotification = LocalizationService.GetLocalLanguage (LocalizationKey.NOTIFICATION_1);	
-		} else if (notificationCount == 2) {
+		} else if (notificationNo == 2) {
 			ContentOnNotification = LocalizationService.GetLocalLanguage (LocalizationKey.NOTIFICATION_2);
-		} else if (notificationCount == 3) {
+		} else if (notificationNo == 3) {
 			ContentOnNotification = LocalizationService.GetLocalLanguage (LocalizationKey.NOTIFICATION_3);
-		} else if (notificationCount == 4) {
+		} else if (notificationNo == 4) {
 			ContentOnNotification = LocalizationService.GetLocalLanguage (LocalizationKey.NOTIFICATION_4);
-		} else if (notificationCount == 5) {
+		} else if (notificationNo == 5) {
 			ContentOnNotification = LocalizationService.GetLocalLanguage (LocalizationKey.NOTIFICATION_5);
 		}
 
@@ -74,17 +74,17 @@ public static class NotificationScript
 	{
 		NameOnNotification = LocalizationService.GetLocalLanguage (LocalizationKey.NAME_OF_NOTIFICATION);
 
-		int notificationCount = UnityEngine.Random.Range (1, 6);
+		int notificationNo = UnityEngine.Random.Range (1, 6);
 
-		if (notificationCount == 1) {
+		if (notificationNo == 1) {
 			ContentOnNotification = LocalizationService.GetLocalLanguage (LocalizationKey.NOTIFICATION_1);	
-		} else if (notificationCount == 2) {
+		} else if (notificationNo == 2) {
 			ContentOnNotification = LocalizationService.GetLocalLanguage (LocalizationKey.NOTIFICATION_2);
-		} else if (notificationCount == 3) {
+		} else if (notificationNo == 3) {
 			ContentOnNotification = LocalizationService.GetLocalLanguage (LocalizationKey.NOTIFICATION_3);
-		} else if (notificationCount == 4) {
+		} else if (notificationNo == 4) {
 			ContentOnNotification = LocalizationService.GetLocalLanguage (LocalizationKey.NOTIFICATION_4);
-		} else if (notificationCount == 5) {
+		} else if (notificationNo == 5) {
 			ContentOnNotification = LocalizationService.GetLocalLanguage (LocalizationKey.NOTIFICATION_5);
 		}
 

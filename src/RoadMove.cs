@@ -16,8 +16,8 @@ public class RoadMove : MonoBehaviour {
 	void Update () {
 		
 		// The offset advances by this frame's distance, so a speed change only changes the pace.
-		Vector2 priceOffset = quadRenderer.material.mainTextureOffset + new Vector2(0, Time.deltaTime * moveSpeed);
-		quadRenderer.material.mainTextureOffset = priceOffset;
+		Vector2 offset = quadRenderer.material.mainTextureOffset + new Vector2(0, Time.deltaTime * moveSpeed);
+		quadRenderer.material.mainTextureOffset = offset;
 	}
 
 	public void Set(int index)
