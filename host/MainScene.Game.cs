@@ -21,7 +21,7 @@ namespace Host
                 {
                     chapterButton = button,
                     lockObj = Image(button.gameObject, "lock").gameObject,
-                    slider = Slider(button.gameObject, "slider", 15),
+                    slider = Slider(button.gameObject, "slider", Data.levelsPerChapter),
                     progressValue = Label(button.gameObject, "progressValue"),
                 });
             }
@@ -81,7 +81,7 @@ namespace Host
             levels.chapterScreen = chapters;
             levels.frameworkManager = framework;
             levels.level = new List<LevelScreen.Level>();
-            for (int i = 1; i <= 15; i++)
+            for (int i = 1; i <= Data.levelsPerChapter; i++)
             {
                 var button = Button(levels.gameObject, "level" + i);
                 var stars = new List<GameObject>();
