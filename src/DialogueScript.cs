@@ -26,8 +26,7 @@ public class DialogueScript : MonoBehaviour
         CancelInvoke("ClosePanel");
 
         // Snaps to the closed x so every message slides in from the same point.
-        Vector3 vec = new Vector3(closeLimit, panelTransform.localPosition.y, panelTransform.localPosition.z);
-        panelTransform.localPosition = vec;
+        panelTransform.localPosition = new Vector3(closeLimit, panelTransform.localPosition.y, panelTransform.localPosition.z);
         text.text = stringText;
 
         gameObject.SetActive(true);

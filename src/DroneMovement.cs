@@ -59,8 +59,7 @@ public class DroneMovement : MonoBehaviour
     void HealthBarProcess()
     {
         healthBarDefaultPos -= healthBarFactor;
-        Vector3 temp = new Vector3(healthBarDefaultPos, healthBarTransform.localPosition.y,healthBarTransform.localPosition.z );
-        healthBarTransform.localPosition = temp;
+        healthBarTransform.localPosition = new Vector3(healthBarDefaultPos, healthBarTransform.localPosition.y,healthBarTransform.localPosition.z );
     }
     void DroneSetComplete()
     {

@@ -122,8 +122,7 @@ public class EnemyApc : MonoBehaviour
             {
                 // The upper bound is exclusive, so highestMovementPoints itself is never chosen;
                 // it may equal the point count.
-                int randomMovementPointIndex = Random.Range(lowestMovementPoint,highestMovementPoints);
-                currentMovementPointIndex = randomMovementPointIndex;
+                currentMovementPointIndex = Random.Range(lowestMovementPoint,highestMovementPoints);
             }
         }
 
@@ -224,8 +223,7 @@ public class EnemyApc : MonoBehaviour
                 health = 0;
                 healthBarDefaultPos = healthFinalLimit;
             }
-            Vector3 tempPo = new Vector3(healthBarDefaultPos,healthBarTransform.localPosition.y,healthBarTransform.localPosition.z);
-            healthBarTransform.localPosition = tempPo;
+            healthBarTransform.localPosition = new Vector3(healthBarDefaultPos,healthBarTransform.localPosition.y,healthBarTransform.localPosition.z);
 
             // The projectile is removed on any of the four player tags, even after the boss has
             // died.

@@ -69,8 +69,7 @@ public class EnemyBuggy : MonoBehaviour
                 healthBarDefaultPos = healthFinalLimit;
             }
             
-            Vector3 tempPo = new Vector3(healthBarDefaultPos,healthBarTransform.localPosition.y,healthBarTransform.localPosition.z);
-            healthBarTransform.localPosition = tempPo;
+            healthBarTransform.localPosition = new Vector3(healthBarDefaultPos,healthBarTransform.localPosition.y,healthBarTransform.localPosition.z);
 
             Destroy(col.gameObject);
             // Gunfire can drive health below zero; destroyed guards against a repeated drop when

@@ -176,8 +176,7 @@ public class EnemyJeep : MonoBehaviour
                 healthBarDefaultPos -= healthBarFactor * (Data.carFrontGunPower * playerMissileHit);
             }
 
-            Vector3 temp = new Vector3(healthBarDefaultPos, healthBarTransform.localPosition.y, healthBarTransform.localPosition.z);
-            healthBarTransform.localPosition = temp;
+            healthBarTransform.localPosition = new Vector3(healthBarDefaultPos, healthBarTransform.localPosition.y, healthBarTransform.localPosition.z);
 
             // The projectile is removed on every hit, including hits on a wreck.
             Destroy(col.gameObject);

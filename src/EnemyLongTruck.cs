@@ -133,8 +133,7 @@ public class EnemyLongTruck : MonoBehaviour
                 healthBarDefaultPos -= healthBarFactor * (Data.carFrontGunPower * playerMissileHit);
             }
 
-            Vector3 temp = new Vector3(healthBarDefaultPos, healthBarTransform.localPosition.y, healthBarTransform.localPosition.z);
-            healthBarTransform.localPosition = temp;
+            healthBarTransform.localPosition = new Vector3(healthBarDefaultPos, healthBarTransform.localPosition.y, healthBarTransform.localPosition.z);
 
             Destroy(col.gameObject);
 

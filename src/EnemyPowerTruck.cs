@@ -77,8 +77,7 @@ public class EnemyPowerTruck : MonoBehaviour
                 healthBarDefaultPos = healthFinalLimit;
             }
 
-            Vector3 temp = new Vector3(healthBarDefaultPos, healthBarTransform.localPosition.y, healthBarTransform.localPosition.z);
-            healthBarTransform.localPosition = temp;
+            healthBarTransform.localPosition = new Vector3(healthBarDefaultPos, healthBarTransform.localPosition.y, healthBarTransform.localPosition.z);
 
             Destroy(col.gameObject);
 

@@ -138,8 +138,7 @@ public class EnemyTank : MonoBehaviour {
       if (transform.position == bossMovementPoints[currentMovementPointIndex].position) {
         // The upper bound is exclusive, so highestMovementPoints itself is never chosen. Both
         // bounds must fall within bossMovementPoints.
-        var pseudoRandomPointIndex = Random.Range(lowestMovementPoint, highestMovementPoints);
-        currentMovementPointIndex = pseudoRandomPointIndex;
+        currentMovementPointIndex = Random.Range(lowestMovementPoint, highestMovementPoints);
       }
     }
 

@@ -55,8 +55,7 @@ public class FacebookPopup : MonoBehaviour
 	void OnEnable()
 	{
 		// Snaps the panel to its right-hand start so it slides in the same way on every enable.
-		Vector3 pos = new Vector3( panelRightPosX , panelTransform.localPosition.y , panelTransform.localPosition.z);
-		panelTransform.localPosition = pos;
+		panelTransform.localPosition = new Vector3( panelRightPosX , panelTransform.localPosition.y , panelTransform.localPosition.z);
 
 		// Effects start only once the slide-in has finished.
 		panelTransform.DOLocalMoveX( panelDefaultPosX , panelAnimDuration , false).SetEase( Ease.OutExpo).OnComplete( StartAnimation );

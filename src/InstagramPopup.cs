@@ -42,8 +42,7 @@ public class InstagramPopup : MonoBehaviour
 	void OnEnable()
 	{
 		// Reset to the right each time, since closing leaves the panel at the left position.
-		var finalPos = new Vector3 (panelRightPosX, panelTransform.localPosition.y, panelTransform.localPosition.z);
-		panelTransform.localPosition = finalPos;
+		panelTransform.localPosition = new Vector3 (panelRightPosX, panelTransform.localPosition.y, panelTransform.localPosition.z);
 		panelTransform.DOLocalMoveX (panelDefaultPosX, panelAnimDuration, false).SetEase (Ease.OutExpo).OnComplete (() => StartAnimation ());
 	}
 

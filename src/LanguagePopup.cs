@@ -85,8 +85,7 @@ public class LanguagePopup : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        Vector3 posRight = new Vector3(panelRightPosX, panelTransform.localPosition.y, panelTransform.localPosition.z);
-        panelTransform.localPosition = posRight;
+        panelTransform.localPosition = new Vector3(panelRightPosX, panelTransform.localPosition.y, panelTransform.localPosition.z);
 
         panelTransform.DOLocalMoveX(panelDefaultPosX, panelAnimDuration).SetEase(Ease.OutExpo);
 

@@ -117,9 +117,7 @@ public class MusicPlayerService : MonoBehaviour
             return;
         }
 
-        int temp = currentMusicIndex + 1;
-
-        if (temp < lockStatus.Length)
+        if (currentMusicIndex + 1 < lockStatus.Length)
         {
             currentMusicIndex++;
             PlayMusic(auto);

@@ -72,8 +72,7 @@ public class RatePopup : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        Vector3 vector3 = new Vector3(panelRightPosX, panelTransform.localPosition.y, panelTransform.localPosition.z);
-        panelTransform.localPosition = vector3;
+        panelTransform.localPosition = new Vector3(panelRightPosX, panelTransform.localPosition.y, panelTransform.localPosition.z);
 
         // Stars start only after the slide-in completes, so the cash rain and star fill play on a
         // panel that has stopped moving.

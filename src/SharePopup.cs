@@ -65,8 +65,7 @@ public class SharePopup : MonoBehaviour
 
     void OnEnable()
     {
-        Vector3 vector3 = new Vector3(panelRightPosX, panelTransform.localPosition.y, panelTransform.localPosition.z);
-        panelTransform.localPosition = vector3;
+        panelTransform.localPosition = new Vector3(panelRightPosX, panelTransform.localPosition.y, panelTransform.localPosition.z);
 
         // Picture is set large before the slide-in, so that after the panel settles it shrinks
         // back to its default size.

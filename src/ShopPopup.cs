@@ -86,8 +86,7 @@ public class ShopPopup : MonoBehaviour
 		// The quote panel is collapsed to zero width on every open so that StartAnimation can grow
 		// it back to full width.
 		quotePanelTransform.localScale = new Vector3 (0f, 1f, 1f);
-		Vector3 oldPos = new Vector3 (panelTransform.localPosition.x, panelUpPosY, panelTransform.localPosition.z);
-		panelTransform.localPosition = oldPos;
+		panelTransform.localPosition = new Vector3 (panelTransform.localPosition.x, panelUpPosY, panelTransform.localPosition.z);
 		// The panel first snaps to panelUpPosY and then slides to panelDefaultPosY. StartAnimation
 		// runs only once the slide completes, so the quote and cash rain wait for the panel to
 		// land.

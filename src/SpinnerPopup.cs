@@ -169,8 +169,7 @@ public class SpinnerPopup : MonoBehaviour
         spinnerTransform.localEulerAngles = new Vector3(spinnerTransform.localEulerAngles.x, spinnerTransform.localEulerAngles.y, spinnerAngles[0]);
         pointerTransform.localPosition = pointerDefaultPos;
 
-        Vector3 tempPos = new Vector3(panelTransform.localPosition.x, panelUpPosY, panelTransform.localPosition.z);
-        panelTransform.localPosition = tempPos;
+        panelTransform.localPosition = new Vector3(panelTransform.localPosition.x, panelUpPosY, panelTransform.localPosition.z);
         panelTransform.DOLocalMoveY(panelDefaultPosY, panelAnimDuration).SetEase(Ease.OutExpo).OnComplete(StartAnimation);
 
         // Filled stars start hidden at the shared start position and max scale, so each one flies
